@@ -205,15 +205,14 @@ namespace QIOutlookAddIn
                 {
                     try
                     {
-                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(EConnDS, "GETALL", "1"), ref RC);
-                        // The string parameters are passed with an explicit length, and the
-                        // non-string ones without.
+                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(EConnDS, "GETALL", "1", 1), ref RC);
+                        // Every value is passed with its length.
                         ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(EConnDS, "ACCESSTYPE", dsaAccessType, dsaAccessType.Length), ref RC);
                         ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(EConnDS, "FILTER", sFilter, sFilter.Length), ref RC);
                         // Only the native path sets CHECKRIGHTS. The COM path above sets the other
                         // four parameters only.
-                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(EConnDS, "CHECKRIGHTS", "1"), ref RC);
-                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(EConnDS, "NOMACROS", "0"), ref RC);
+                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(EConnDS, "CHECKRIGHTS", "1", 1), ref RC);
+                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(EConnDS, "NOMACROS", "0", 1), ref RC);
 
                         // Fields are read only when the open succeeds and the data set is not at
                         // EOF. With no matching row, QIContact is not created here.

@@ -83,5 +83,6 @@ namespace QIOutlookAddIn
 
         internal RibbonTab tab1;
         internal RibbonGroup groupQIReadEmail;
+        internal RibbonButton btnSendEmailToQI;
     }
 }

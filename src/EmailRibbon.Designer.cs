@@ -82,5 +82,6 @@ namespace QIOutlookAddIn
 
         internal RibbonTab tabQI;
         internal RibbonGroup groupQIEmail;
+        internal RibbonButton btnSelectEmail;
     }
 }

@@ -82,10 +82,10 @@ namespace QIOutlookAddIn
                     }
                     else
                     {
-                        HDS = ThisAddIn.oPlugin.CheckQIError<IntPtr>(EConnectProxy.EConnectCls.CreateDS(SpojeniDSID), ref iErr, ThisAddIn.TypHlas.Dlg);
-                        ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSSetParam(HDS, "GETALL", "1", "1".Length), ref iErr, ThisAddIn.TypHlas.Dlg);
-                        ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSSetParam(HDS, "ACCESSTYPE", AccessType, AccessType.Length), ref iErr, ThisAddIn.TypHlas.Dlg);
-                        ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSSetParam(HDS, "CHECKRIGHTS", "1", "1".Length), ref iErr, ThisAddIn.TypHlas.Dlg);
+                        HDS = ThisAddIn.oPlugin.CheckQIError<IntPtr>(EConnectCls.CreateDS(SpojeniDSID), ref iErr, ThisAddIn.TypHlas.Dlg);
+                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "GETALL", "1", "1".Length), ref iErr, ThisAddIn.TypHlas.Dlg);
+                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "ACCESSTYPE", AccessType, AccessType.Length), ref iErr, ThisAddIn.TypHlas.Dlg);
+                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "CHECKRIGHTS", "1", "1".Length), ref iErr, ThisAddIn.TypHlas.Dlg);
                         ret = (long)HDS > 0;
                     }
                 }
@@ -119,8 +119,8 @@ namespace QIOutlookAddIn
                 if ((long)HDS > 0)
                 {
                     int iErr = 1;
-                    ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSClose(HDS), ref iErr, ThisAddIn.TypHlas.Dlg);
-                    ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSDestroy(HDS), ref iErr, ThisAddIn.TypHlas.Dlg);
+                    ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSClose(HDS), ref iErr, ThisAddIn.TypHlas.Dlg);
+                    ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSDestroy(HDS), ref iErr, ThisAddIn.TypHlas.Dlg);
                     HDS = IntPtr.Zero;
                 }
             }
@@ -437,17 +437,17 @@ namespace QIOutlookAddIn
                     }
                     else
                     {
-                        if (EConnectProxy.EConnectCls.DSActive(HDS) == 1)
-                            ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSClose(HDS), ref iRetErr, ThisAddIn.TypHlas.Dlg);
+                        if (EConnectCls.DSActive(HDS) == 1)
+                            ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSClose(HDS), ref iRetErr, ThisAddIn.TypHlas.Dlg);
                         // Each later step runs only when CheckQIError returns a non-negative
                         // value.
-                        if (ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSSetParam(HDS, "FILTER", FilterStr, FilterStr.Length), ref iRetErr, ThisAddIn.TypHlas.Dlg) >= 0)
+                        if (ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "FILTER", FilterStr, FilterStr.Length), ref iRetErr, ThisAddIn.TypHlas.Dlg) >= 0)
                         {
                             T0 = System.DateTime.Now.TimeOfDay.TotalSeconds;
-                            if (ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSOpen(HDS), ref iRetErr, ThisAddIn.TypHlas.Dlg) >= 0)
+                            if (ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSOpen(HDS), ref iRetErr, ThisAddIn.TypHlas.Dlg) >= 0)
                             {
                                 double T1 = System.DateTime.Now.TimeOfDay.TotalSeconds - T0;
-                                int Rec = EConnectProxy.EConnectCls.DSRecordCount(HDS);
+                                int Rec = EConnectCls.DSRecordCount(HDS);
                                 // More than 500 rows shows the message and loads nothing. The data
                                 // set stays open with this filter applied.
                                 if (Rec > 500)
@@ -455,19 +455,19 @@ namespace QIOutlookAddIn
                                 else
                                 {
                                     T0 = System.DateTime.Now.TimeOfDay.TotalSeconds;
-                                    while (ItemsCount < MaxItems && ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSEOF(HDS), ref iRetErr, ThisAddIn.TypHlas.Dlg) == 0)
+                                    while (ItemsCount < MaxItems && ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSEOF(HDS), ref iRetErr, ThisAddIn.TypHlas.Dlg) == 0)
                                     {
                                         ItemsCount++;
                                         // The six 200-character buffers are reused for every row.
                                         // The value left in iNazev and its siblings after each
                                         // call is used as the text length when the Kontakt is
                                         // built.
-                                        ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSGetFieldValue(HDS, SpojeniNazevID, oNazev, oNazev.Capacity), ref iNazev, ThisAddIn.TypHlas.Dlg);
-                                        ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSGetFieldValue(HDS, SpojeniEmailID, oEmail, oEmail.Capacity), ref iEmail, ThisAddIn.TypHlas.Dlg);
-                                        ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSGetFieldValue(HDS, SpojeniObchPID, oObchP, oObchP.Capacity), ref iObchP, ThisAddIn.TypHlas.Dlg);
-                                        ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSGetFieldValue(HDS, SpojeniPoznID, oPozn, oPozn.Capacity), ref iPoznamka, ThisAddIn.TypHlas.Dlg);
-                                        ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSGetFieldValue(HDS, SpojeniRoleID, oRole, oRole.Capacity), ref iRole, ThisAddIn.TypHlas.Dlg);
-                                        ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSGetFieldValue(HDS, SpojeniPobockaID, oPobocka, oPobocka.Capacity), ref iPobocka, ThisAddIn.TypHlas.Dlg);
+                                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, SpojeniNazevID, oNazev, oNazev.Capacity), ref iNazev, ThisAddIn.TypHlas.Dlg);
+                                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, SpojeniEmailID, oEmail, oEmail.Capacity), ref iEmail, ThisAddIn.TypHlas.Dlg);
+                                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, SpojeniObchPID, oObchP, oObchP.Capacity), ref iObchP, ThisAddIn.TypHlas.Dlg);
+                                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, SpojeniPoznID, oPozn, oPozn.Capacity), ref iPoznamka, ThisAddIn.TypHlas.Dlg);
+                                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, SpojeniRoleID, oRole, oRole.Capacity), ref iRole, ThisAddIn.TypHlas.Dlg);
+                                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, SpojeniPobockaID, oPobocka, oPobocka.Capacity), ref iPobocka, ThisAddIn.TypHlas.Dlg);
                                         Kontakt oKon = new Kontakt();
                                         oKon.Nazev = oNazev.ToString(0, iNazev);
                                         oKon.Email = oEmail.ToString(0, iEmail);
@@ -476,7 +476,7 @@ namespace QIOutlookAddIn
                                         oKon.Role = oRole.ToString(0, iRole);
                                         oKon.Pobocka = oPobocka.ToString(0, iPobocka);
                                         this.oKontakty.Add(oKon);
-                                        ThisAddIn.oPlugin.CheckQIError(EConnectProxy.EConnectCls.DSNext(HDS), ref iRetErr, ThisAddIn.TypHlas.Dlg);
+                                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSNext(HDS), ref iRetErr, ThisAddIn.TypHlas.Dlg);
                                     }
                                     double T3 = System.DateTime.Now.TimeOfDay.TotalSeconds - T0;
                                 }

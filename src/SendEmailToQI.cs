@@ -76,6 +76,10 @@ namespace QIOutlookAddIn
         /// Set while a user change of the e-mail type reruns initialisation.
         /// </summary>
         bool EmailTypeChanging;
+        /// <summary>
+        /// Received or Sent as InitEmail finds it; Unknown until then.
+        /// </summary>
+        ThisAddIn.EmailType oEmailType;
 
         public SendEmailToQI()
         {
