@@ -1063,11 +1063,13 @@ namespace QIOutlookAddIn
                 {
                     ThisAddIn.oPlugin.AddStringToLog(string.Format("Zpráva \"{0}\" není uložena. Před přenosem do QI nejdříve uložte změny provedené ve zprávě. (4)", oMailItem.Subject), false);
                     MessageBox.Show(string.Format("Zpráva \"{0}\" není uložena. Před přenosem do QI nejdříve uložte změny provedené ve zprávě.", oMailItem.Subject));
+                    Value = -1;
                 }
             }
             catch (Exception ex)
             {
                 ThisAddIn.DoException(ex);
+                Value = -1;
             }
             return Value;
         }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 
 namespace EConnectProxy
@@ -345,7 +346,7 @@ namespace EConnectProxy
             s = s.Trim();
             if (s.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
                 s = s.Substring(2);
-            if (s.Length % 2 != 0 || !System.Text.RegularExpressions.Regex.IsMatch(s, "^[0-9A-Fa-f]*$"))
+            if (s.Length % 2 != 0 || !Regex.IsMatch(s, "^[0-9A-Fa-f]*$"))
                 throw new MacroException("Attachment content is not 0x followed by hex digits.");
             var b = new byte[s.Length / 2];
             for (int i = 0; i < b.Length; i++)
