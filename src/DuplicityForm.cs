@@ -148,10 +148,10 @@ namespace QIOutlookAddIn
                         QIContact.FirstName = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Jmeno));
                         QIContact.LastName = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Prijmeni));
 
-                        // The surname is read first because it picks the company source. A null
+                        // The surname is read first because it picks the company source. An empty
                         // surname takes the company name from ID_NazevSubjektu instead of
                         // ID_Spolecnost.
-                        if (QIContact.LastName != null)
+                        if (QIContact.LastName != "")
                             QIContact.CompanyName = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Spolecnost));
                         else
                             QIContact.CompanyName = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_NazevSubjektu));
@@ -159,6 +159,7 @@ namespace QIOutlookAddIn
                         QIContact.MiddleName = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_DalsiJmeno));
                         QIContact.Title = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_TitulPred));
                         QIContact.Suffix = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_TitulZa));
+                        QIContact.JobTitle = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Funkce));
 
                         QIContact.Email1Address = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Email));
                         QIContact.Email2Address = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Email2));
@@ -233,9 +234,9 @@ namespace QIOutlookAddIn
                             ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(EConnDS, ID_Prijmeni, sBuff, sBuff.Capacity), ref dRozsah);
                             QIContact.LastName = QIStrings.IsNull(sBuff.ToString(0, dRozsah));
                             // Same rule as the COM path: the surname must be loaded before
-                            // CompanyName, because a null surname switches the source field to
+                            // CompanyName, because an empty surname switches the source field to
                             // ID_NazevSubjektu.
-                            if (QIContact.LastName != null)
+                            if (QIContact.LastName != "")
                             {
                                 ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(EConnDS, ID_Spolecnost, sBuff, sBuff.Capacity), ref dRozsah);
                                 QIContact.CompanyName = QIStrings.IsNull(sBuff.ToString(0, dRozsah));
@@ -251,6 +252,8 @@ namespace QIOutlookAddIn
                             QIContact.Title = QIStrings.IsNull(sBuff.ToString(0, dRozsah));
                             ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(EConnDS, ID_TitulZa, sBuff, sBuff.Capacity), ref dRozsah);
                             QIContact.Suffix = QIStrings.IsNull(sBuff.ToString(0, dRozsah));
+                            ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(EConnDS, ID_Funkce, sBuff, sBuff.Capacity), ref dRozsah);
+                            QIContact.JobTitle = QIStrings.IsNull(sBuff.ToString(0, dRozsah));
 
                             ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(EConnDS, ID_Email, sBuff, sBuff.Capacity), ref dRozsah);
                             QIContact.Email1Address = QIStrings.IsNull(sBuff.ToString(0, dRozsah));
@@ -393,7 +396,7 @@ namespace QIOutlookAddIn
                 // The Tag keeps the Outlook contact itself, so selection and confirmation can use
                 // it without another GetItemFromID lookup.
                 item.Tag = contact;
-                item.SubItems.Add(contact.Profession);
+                item.SubItems.Add(contact.JobTitle);
                 item.SubItems.Add(contact.CompanyName);
                 item.SubItems.Add(contact.Email1Address);
             }

@@ -355,6 +355,7 @@ namespace QIOutlookAddIn
             // 
             resources.ApplyResources(this.btnCleanTask, "btnCleanTask");
             this.btnCleanTask.Name = "btnCleanTask";
+            this.btnCleanTask.Enabled = false;
             this.btnCleanTask.UseVisualStyleBackColor = true;
             this.btnCleanTask.Click += new System.EventHandler(this.btnCleanTask_Click);
             // 
@@ -381,6 +382,7 @@ namespace QIOutlookAddIn
             // 
             resources.ApplyResources(this.btnCleanContact, "btnCleanContact");
             this.btnCleanContact.Name = "btnCleanContact";
+            this.btnCleanContact.Enabled = false;
             this.btnCleanContact.UseVisualStyleBackColor = true;
             this.btnCleanContact.Click += new System.EventHandler(this.btnCleanContact_Click);
             // 
@@ -407,6 +409,7 @@ namespace QIOutlookAddIn
             // 
             resources.ApplyResources(this.btnCleanCalendar, "btnCleanCalendar");
             this.btnCleanCalendar.Name = "btnCleanCalendar";
+            this.btnCleanCalendar.Enabled = false;
             this.btnCleanCalendar.UseVisualStyleBackColor = true;
             this.btnCleanCalendar.Click += new System.EventHandler(this.btnCleanCalendar_Click);
             // 

@@ -458,7 +458,7 @@ namespace QIOutlookAddIn
 					s = s + "\nsync\n";
 					s = s + "kalendar - " + ThisAddIn.oPlugin.SyncCalendarFolderID + "\n";
 					s = s + "kontakty - " + ThisAddIn.oPlugin.SyncContactFolderID + "\n";
-					s = s + "ukoly - " + ThisAddIn.oPlugin.SyncContactFolderID + "\n";
+					s = s + "ukoly - " + ThisAddIn.oPlugin.SyncTaskFolderID + "\n";
 					MessageBox.Show(s);
 					break;
             }

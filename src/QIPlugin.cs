@@ -101,6 +101,10 @@ namespace QIOutlookAddIn
         private void LoadSettings()
         {
             Settings s = Settings.Default;
+            // Mono's settings provider saves a value still at its default as empty text (so
+            // "localhost" came back ""); set once, every value is saved as it is.
+            foreach (SettingsProperty sp in s.Properties)
+                s[sp.Name] = s[sp.Name];
             QIServerName = s.QIServerName; QIServerPort = s.QIServerPort; QIUserName = s.QIUserName;
             QIUserPassword = GetUserPassword(s.QIUserPassword);
             QICurrWinLogin = s.QICurrWinLogin; QIEConnectLibrariesPath = s.QIEConnectLibrariesPath;
@@ -175,7 +179,10 @@ namespace QIOutlookAddIn
             Recipient oUser = oNS.CurrentUser;
             CurrentUserName = oUser == null ? "" : oUser.Name;
             CurrentUserAddress = oUser == null ? "" : GetRecipientEmailAddress(oUser);
-            ConfigLocation = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath;
+            // Mono's settings provider keeps user.config elsewhere than its ConfigurationManager says.
+            Type tMonoProvider = typeof(LocalFileSettingsProvider).Assembly.GetType("System.Configuration.CustomizableFileSettingsProvider");
+            ConfigLocation = tMonoProvider != null ? (string)tMonoProvider.GetProperty("UserLocalFullPath", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)
+                : ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath;
             TempDir = Path.GetTempPath();
             windowsIdentityName = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
             CurrentEConnectPath = GetEconnectPath();

@@ -406,6 +406,8 @@ namespace QIOutlookAddIn
 				fSelectedActionID = oActionList[lvActionList.SelectedItems[0].Index].ID;
 				fSelectedActionName = oActionList[lvActionList.SelectedItems[0].Index].Nazev;
 			}
+			// Set here, after the choice is read: Mono closes a dialog as soon as DialogResult is set.
+			DialogResult = DialogResult.OK;
 		}
 
 		private void btnCancel_Click(object sender, EventArgs e)
@@ -1139,7 +1141,6 @@ namespace QIOutlookAddIn
             // btnOK
             // 
             resources.ApplyResources(this.btnOK, "btnOK");
-            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOK.Name = "btnOK";
             this.btnOK.UseVisualStyleBackColor = true;
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);

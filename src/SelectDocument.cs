@@ -317,6 +317,8 @@ namespace QIOutlookAddIn
         this.fSelectedDocumentID = oDocumentList[lvDocumentList.SelectedItems[0].Index].ID;
         this.fSelectedDocumentCode = oDocumentList[lvDocumentList.SelectedItems[0].Index].EvCisDokl;
       }
+        // Set here, after the choice is read: Mono closes a dialog as soon as DialogResult is set.
+        DialogResult = DialogResult.OK;
     }
     /// <summary>
     /// Restore size of the form, columns widths and sorting from Settings, then open document register

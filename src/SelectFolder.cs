@@ -113,7 +113,8 @@ namespace QIOutlookAddIn
                             }
 
                             // Only folder nodes carry an EntryID in Tag. Store nodes keep a null
-                            // Tag, which the click handler uses to keep OK disabled for them.
+                            // Tag, which the click handler uses to keep OK disabled for them and
+                            // the double-click and Enter handlers to ignore them.
                             newSubNode.Tag = oChildFolder.EntryID;
 
                             // iterate over each sub-folder of the default folder
@@ -187,9 +188,17 @@ namespace QIOutlookAddIn
             }
         }
 
+        private void treeViewCalendars_KeyUp(object sender, KeyEventArgs e)
+        {
+            // Enter goes to the AcceptButton, not to KeyDown, so a node reached with the arrow
+            // keys counts as clicked; otherwise Enter and OK would return the last clicked one.
+            if (treeViewCalendars.SelectedNode != null && (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down || e.KeyCode == Keys.Left || e.KeyCode == Keys.Right || e.KeyCode == Keys.Home || e.KeyCode == Keys.End || e.KeyCode == Keys.PageUp || e.KeyCode == Keys.PageDown))
+                treeViewCalendars_NodeMouseClick(sender, new TreeNodeMouseClickEventArgs(treeViewCalendars.SelectedNode, MouseButtons.None, 0, 0, 0));
+        }
+
         private void treeViewCalendars_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Return && ((TreeView)sender).SelectedNode != null)
+            if (e.KeyCode == Keys.Return && ((TreeView)sender).SelectedNode != null && ((TreeView)sender).SelectedNode.Tag != null)
             {
                 SelectedFolder = ((TreeView)sender).SelectedNode.Text;
                 SelectedFolderEntryId = (string)((TreeView)sender).SelectedNode.Tag;
@@ -199,7 +208,7 @@ namespace QIOutlookAddIn
 
         private void treeViewCalendars_DoubleClick(object sender, EventArgs e)
         {
-            if (sender is TreeView && ((TreeView)sender).SelectedNode != null)
+            if (sender is TreeView && ((TreeView)sender).SelectedNode != null && ((TreeView)sender).SelectedNode.Tag != null)
             {
                 SelectedFolder = ((TreeView)sender).SelectedNode.Text;
                 SelectedFolderEntryId = (string)((TreeView)sender).SelectedNode.Tag;
@@ -281,6 +290,7 @@ namespace QIOutlookAddIn
             resources.ApplyResources(this.treeViewCalendars, "treeViewCalendars");
             this.treeViewCalendars.Name = "treeViewCalendars";
             this.treeViewCalendars.NodeMouseClick += new TreeNodeMouseClickEventHandler(this.treeViewCalendars_NodeMouseClick);
+            this.treeViewCalendars.KeyUp += new KeyEventHandler(this.treeViewCalendars_KeyUp);
             this.treeViewCalendars.DoubleClick += new EventHandler(this.treeViewCalendars_DoubleClick);
             this.treeViewCalendars.KeyDown += new KeyEventHandler(this.treeViewCalendars_KeyDown);
             // 

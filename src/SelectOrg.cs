@@ -347,6 +347,8 @@ namespace QIOutlookAddIn
                 fSelectedOrgID = (oOrg.PobockaID != null ? oOrg.PobockaID : oOrg.ID);
                 fSelectedOrgName = oOrg.Nazev;
             }
+            // Set here, after the choice is read: Mono closes a dialog as soon as DialogResult is set.
+            DialogResult = DialogResult.OK;
         }
 
         private void btnCancel_Click(object sender, EventArgs e)

@@ -455,6 +455,8 @@ namespace QIOutlookAddIn
                 fSelectedOsobaID = this.oOsoby[this.lvPersonList.SelectedItems[0].Index].ID;
                 fSelectedOsobaJmeno = this.oOsoby[this.lvPersonList.SelectedItems[0].Index].Jmeno;
             }
+            // Set here, after the choice is read: Mono closes a dialog as soon as DialogResult is set.
+            DialogResult = DialogResult.OK;
         }
 
         private void SelectPerson_Shown(object sender, EventArgs e)
@@ -1100,7 +1102,6 @@ namespace QIOutlookAddIn
             // btnOK
             // 
             resources.ApplyResources(this.btnOK, "btnOK");
-            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOK.Name = "btnOK";
             this.btnOK.UseVisualStyleBackColor = true;
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);

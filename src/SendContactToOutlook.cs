@@ -294,10 +294,12 @@ namespace QIOutlookAddIn
                         ThisAddIn.oPlugin.DisconnectQI(false, false, false);
                     }
                 }
-                // Drops the leading semicolon; an empty list stays empty.
-                if (vybrano != "") vybrano = vybrano.Remove(0, 1);
-                ThisAddIn.oPlugin.DoQISynchronization(false, "2", "1", "", "", vybrano);
+                // Drops the leading semicolon. Only the contacts bound here are synced; with none
+                // bound (the connect failed) there is nothing to sync.
+                if (vybrano != "") ThisAddIn.oPlugin.DoQISynchronization(false, "2", "1", "", "", vybrano.Remove(0, 1));
             }
+            // Set here, after the choice is read: Mono closes a dialog as soon as DialogResult is set.
+            DialogResult = DialogResult.OK;
         }
 
         private void btnCancel_Click(object sender, EventArgs e)

@@ -78,3 +78,20 @@ namespace QIOutlookAddIn.Tests
         }
     }
 }
+
+namespace QIOutlookAddIn.Tests
+{
+    internal static class FormExtensions
+    {
+        /// <summary>A control of a form by its field name (the designer keeps them private).</summary>
+        public static T Ctl<T>(this System.Windows.Forms.Form form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
+        }
+
+        public static void Press(this System.Windows.Forms.Form form, string button)
+        {
+            form.Ctl<System.Windows.Forms.Button>(button).PerformClick();
+        }
+    }
+}

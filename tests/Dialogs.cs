@@ -32,16 +32,24 @@ namespace QIOutlookAddIn.Tests
                 if (!f.Visible || !f.Modal || seen.Contains(f))
                     continue;
                 seen.Add(f);
-                if (steps.Count == 0)
-                {
-                    Unexpected.Add(f.GetType().Name + ": " + Text(f));
-                    f.DialogResult = DialogResult.Cancel;
-                    return;
-                }
-                try { steps.Dequeue()(f); }
-                catch (Exception ex) { Error = Error ?? ex; if (!f.IsDisposed) f.DialogResult = DialogResult.Cancel; }
+                Action<Form> step = steps.Count > 0 ? steps.Dequeue() : null;
+                // Run from the form's own message loop, so that the timer goes on answering the
+                // dialogs the step opens.
+                f.BeginInvoke((System.Action)(() => Run(f, step)));
                 return;
             }
+        }
+
+        private void Run(Form f, Action<Form> step)
+        {
+            if (step == null)
+            {
+                Unexpected.Add(f.GetType().Name + ": " + Text(f));
+                f.DialogResult = DialogResult.Cancel;
+                return;
+            }
+            try { step(f); }
+            catch (Exception ex) { Error = Error ?? ex; if (!f.IsDisposed && f.Visible) f.DialogResult = DialogResult.Cancel; }
         }
 
         private static IEnumerable<Form> Forms()

@@ -5,7 +5,7 @@ cd "$(dirname "$0")"
 dotnet build Tests.csproj -nologo -v q || exit 1
 export MONO_IOMAP=all
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
-xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/Debug/net48/Tests.dll -noshadow -parallel none | tee /tmp/xunit-out.txt
+timeout 1800 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/Debug/net48/Tests.dll -noshadow -parallel none | tee /tmp/xunit-out.txt
 rc=${PIPESTATUS[0]}
 total=$(grep -oE "Total: [0-9]+" /tmp/xunit-out.txt | tail -1 | grep -oE "[0-9]+")
 failed=$(grep -oE "Failed: [0-9]+" /tmp/xunit-out.txt | tail -1 | grep -oE "[0-9]+")

@@ -105,8 +105,9 @@ namespace InstallHelper
         #region Public Variables
 
         /// <summary>
-        /// Always stored with a trailing backslash, which both GetPluginInstPath and
-        /// SetPluginInstPath add. The file names below are appended to it directly.
+        /// Stored with a trailing backslash, which both GetPluginInstPath and SetPluginInstPath
+        /// add, or "" when the add-in is not registered. The file names below are appended to it
+        /// directly.
         /// </summary>
         public string PluginInstPath;
         public string PluginInstFileName;
@@ -496,7 +497,9 @@ namespace InstallHelper
 
             try
             {
-                if (!NewPluginInstPath.EndsWith("\\"))
+                // An empty path stays empty, so the empty box of an add-in that is not registered
+                // equals the "" that GetPluginInstPath stored.
+                if (NewPluginInstPath != "" && !NewPluginInstPath.EndsWith("\\"))
                 {
                     NewPluginInstPath += "\\";
                 }
