@@ -376,10 +376,11 @@ namespace QIOutlookAddIn
             }
             catch { }
             
-            // A person name takes precedence: e-mail is checked only when membership is not.
-            // SetButtons below may still clear membership if no person ID was given.
+            // A person name takes precedence: e-mail stays as the caller set it only when
+            // membership is not checked. SetButtons below may still clear membership if no person
+            // ID was given.
             checkBoxJeClenemOrg.Checked = (textBoxPersonName.Text != "");
-            checkBoxEmail.Checked = ((!checkBoxJeClenemOrg.Checked) && (textBoxFilterEmail.Text != ""));
+            checkBoxEmail.Checked = (checkBoxEmail.Checked && (!checkBoxJeClenemOrg.Checked) && (textBoxFilterEmail.Text != ""));
             checkBoxNazev.Checked = (textBoxFilterNazev.Text != "");
 
             // The list is cleared and painted before OpenDR, so old rows are not shown while the

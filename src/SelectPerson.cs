@@ -494,8 +494,9 @@ namespace QIOutlookAddIn
             // -------------------------------
             // příprava formuláře podle toho zda był zadán parametr na vstupu
             // -------------------------------
-            this.checkBoxEmail.Checked = this.textBoxFilterEmail.Text != "";
-            // The membership filter starts checked only when no e-mail was passed in, so e-mail
+            // The e-mail filter stays as the caller set it (CheckEmail), given an address.
+            this.checkBoxEmail.Checked = this.checkBoxEmail.Checked && this.textBoxFilterEmail.Text != "";
+            // The membership filter starts checked only when the e-mail filter is off, so e-mail
             // and organisation never start out combined.
             this.checkBoxJeClenemOrg.Checked = !this.checkBoxEmail.Checked && (this.textBoxOrgName.Text != "");
             this.checkBoxJmeno.Checked = this.textBoxFilterJmeno.Text != "";

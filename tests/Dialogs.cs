@@ -49,7 +49,12 @@ namespace QIOutlookAddIn.Tests
                 return;
             }
             try { step(f); }
-            catch (Exception ex) { Error = Error ?? ex; if (!f.IsDisposed && f.Visible) f.DialogResult = DialogResult.Cancel; }
+            catch (Exception ex) { Error = Error ?? ex; }
+            // After a failure every dialog still open is closed, so the test ends and reports it.
+            if (Error != null || Unexpected.Count > 0)
+                foreach (Form open in new List<Form>(Forms()))
+                    if (open.Modal && !open.IsDisposed)
+                        open.DialogResult = DialogResult.Cancel;
         }
 
         private static IEnumerable<Form> Forms()

@@ -88,5 +88,72 @@ namespace QIOutlookAddIn.Tests
                 Host.ExplorerRibbon.Click("ribtnSyncSelItem");
             Assert.Empty(Rows("select * from _emails"));
         }
+            [Fact]
+        public void SentMailIsDetectedAndOnlyRegularAttachmentsAreOffered()
+        {
+            MailItem mail = (MailItem)Item("Sent Items", "RE: Nabídka serverů");
+            string file = Path.Combine(Dir, "smlouva.txt");
+            File.WriteAllText(file, "smlouva");
+            mail.Attachments.Add(file);
+            mail.Attachments.Add(file).PropertyAccessor.SetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E", "logo1");
+            mail.HTMLBody = "<p>Dobrý den</p><img src=\"cid:logo1\">";
+            mail.Save();
+            Host.SelectFolder(Host.FindFolder("Sent Items"));
+            Host.Select(mail);
+            using (new Dialogs(f =>
+            {
+                Assert.Equal(1, f.Ctl<ComboBox>("comboBoxEmailType").SelectedIndex);
+                Assert.Equal("jan.novak@alfa.cz", ((SendEmailToQI)f).comboBoxEmail.Text);
+                Assert.Equal("smlouva.txt", f.Ctl<TextBox>("textBoxSelectedAttach").Text);
+                f.Close();
+            }))
+                Host.ExplorerRibbon.Click("ribtnSyncSelItem");
+        }
+
+        [Fact]
+        public void AnAddressNewToTheChosenPersonIsAddedWhenTheUserAgrees()
+        {
+            Host.Select(Item("Inbox", "Faktura 2026-117"));
+            using (new Dialogs(
+                f =>
+                {
+                    f.Ctl<TextBox>("textBoxPerson").Text = "Svobod";
+                    f.Ctl<CheckBox>("checkBoxPerson").Checked = true;
+                    f.Press("btnSelectPerson");
+                    f.Press("btnSave");
+                },
+                f =>
+                {
+                    ListView list = f.Ctl<ListView>("lvPersonList");
+                    list.Items[0].Selected = true;
+                    f.Press("btnOK");
+                },
+                Dialogs.Answer(DialogResult.Yes, text => Assert.Contains("karel.dvorak@gama.cz", text))))
+                Host.ExplorerRibbon.Click("ribtnSyncSelItem");
+            Assert.Equal("102,10", Rows("select PersonID from _emails").Single()["PersonID"]);
+            Assert.Single(Rows("select * from \"26567375,10\" where \"26567379,10\" = 'karel.dvorak@gama.cz' and ic_a = 102"));
+        }
+
+        [Fact]
+        public void SelectActionFindsByEscapedCodeAndShowsStateAndDescription()
+        {
+            using (SelectAction form = new SelectAction())
+            using (new Dialogs(f =>
+            {
+                f.Ctl<CheckBox>("checkBoxKodAkce").Checked = true;
+                form.textBoxFilterAkce.Text = "_2024";
+                f.Press("btnLoadQI");
+                ListView list = f.Ctl<ListView>("lvActionList");
+                Assert.Equal("Sleva 10% na servis", list.Items.Cast<ListViewItem>().Single().Text);
+                Assert.Equal("Zahájeno", list.Items[0].SubItems[1].Text);
+                f.Ctl<CheckBox>("checkBoxKodAkce").Checked = false;
+                form.textBoxFilterNazev.Text = "Školení";
+                f.Press("btnLoadQI");
+                list.Items[0].Selected = true;
+                Assert.Contains("kolení pro 12", f.Ctl<RichTextBox>("richTextBoxPopisAkce").Text);
+                f.Close();
+            }))
+                form.ShowDialog();
+        }
     }
 }
