@@ -586,12 +586,12 @@ namespace QIOutlookAddIn
         }
 
         /// <summary>
-        /// Sending to QI needs a selected mail, appointment or task, and no sync running.
+        /// Items go to QI (and contacts come from it) while no sync runs; an item of a kind QI
+        /// does not take is answered when sent.
         /// </summary>
         public bool GetEnabledSendToQI()
         {
-            List<object> items = GetActiveItems();
-            return !QISyncRuns && items.Count > 0 && (items[0] is MailItem || IsSyncItem(items[0]));
+            return !QISyncRuns;
         }
 
         public void SetSynchronize(ref MsoButtonState oState, bool bGetOnly, Selection oSel, bool bSave)

@@ -215,7 +215,6 @@ namespace QIOutlookAddIn
             // btnSource
             // 
             resources.ApplyResources(this.btnSource, "btnSource");
-            this.btnSource.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnSource.Name = "btnSource";
             this.btnSource.UseVisualStyleBackColor = true;
             this.btnSource.Click += new System.EventHandler(this.btnSource_Click);
