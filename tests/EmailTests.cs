@@ -135,18 +135,16 @@ namespace QIOutlookAddIn.Tests
         }
 
         [Fact]
-        public void SelectActionFindsByEscapedCodeAndShowsStateAndDescription()
+        public void SelectActionFindsALiteralPercentAndShowsStateAndDescription()
         {
             using (SelectAction form = new SelectAction())
             using (new Dialogs(f =>
             {
-                f.Ctl<CheckBox>("checkBoxKodAkce").Checked = true;
-                form.textBoxFilterAkce.Text = "_2024";
+                form.textBoxFilterNazev.Text = "%";
                 f.Press("btnLoadQI");
                 ListView list = f.Ctl<ListView>("lvActionList");
                 Assert.Equal("Sleva 10% na servis", list.Items.Cast<ListViewItem>().Single().Text);
                 Assert.Equal("Zahájeno", list.Items[0].SubItems[1].Text);
-                f.Ctl<CheckBox>("checkBoxKodAkce").Checked = false;
                 form.textBoxFilterNazev.Text = "Školení";
                 f.Press("btnLoadQI");
                 list.Items[0].Selected = true;
