@@ -37,7 +37,7 @@ namespace QIOutlookAddIn
         /// </summary>
         internal object GetFormRegions(object windowItem, System.Type collectionType)
         {
-            return System.Activator.CreateInstance(collectionType, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new object[] { formRegions }, null);
+            return System.Activator.CreateInstance(collectionType, formRegions);
         }
     }
 
