@@ -130,13 +130,21 @@ namespace QIOutlookAddIn
                 Release(oCalendar); Release(oContacts); Release(oTasks);
             }
 
+            ReportSyncResult("DoQISynchronization", Errors, !bTimer && !bCancelled);
+        }
+
+        /// <summary>
+        /// strSyncError with the collected errors (also logged), else strSyncSuccess when asked.
+        /// </summary>
+        private void ReportSyncResult(string sWhere, List<string> Errors, bool bShowSuccess)
+        {
             if (Errors.Count > 0)
             {
                 string sErrors = string.Join(Environment.NewLine, Errors);
-                AddStringToLog("DoQISynchronization: " + sErrors, false);
+                AddStringToLog(sWhere + ": " + sErrors, false);
                 MessageBox.Show(string.Format(rs.GetString("strSyncError"), sErrors), PluginTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            else if (!bTimer && !bCancelled)
+            else if (bShowSuccess)
                 MessageBox.Show(rs.GetString("strSyncSuccess"), PluginTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
@@ -452,14 +460,8 @@ namespace QIOutlookAddIn
                 DisconnectQI(false, false, false);
             }
             if (Errors.Count > 0)
-            {
                 bStop = true;
-                string sErrors = string.Join(Environment.NewLine, Errors);
-                AddStringToLog("SyncSelItem: " + sErrors, false);
-                MessageBox.Show(string.Format(rs.GetString("strSyncError"), sErrors), PluginTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
-            }
-            else
-                MessageBox.Show(rs.GetString("strSyncSuccess"), PluginTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            ReportSyncResult("SyncSelItem", Errors, true);
         }
 
         #endregion

@@ -919,10 +919,9 @@ namespace QIOutlookAddIn
                         }
                         resultStr = ThisAddIn.ByteArrayToString(content);
                         AttachmentContentID = (string)Props.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E");
-                        long attachmentFlags = (long)Props.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x37140003");
 
                         // attachment is a regular one if attachment method is olByValue or olEmbeddedItem, it's not "hidden inline attachment" and the HTML body doesn't refer to its AttachmentContentID
-                        if ((oAttachment.Type == OlAttachmentType.olByValue || oAttachment.Type == OlAttachmentType.olEmbeddeditem) && ((attachmentFlags & 0x00000004) == 0) && (string.IsNullOrEmpty(AttachmentContentID) || string.IsNullOrEmpty(oMailItem.HTMLBody) || !oMailItem.HTMLBody.Contains(AttachmentContentID)))
+                        if (SelectAttachments.IsRegularAttachment(oAttachment, oMailItem))
                         {
                             // add attachment only if saving attachments is required and it is selected
                             if (this.checkBoxSaveAttachments.Enabled && checkBoxSaveAttachments.Checked && ((";" + this._selectedAttachments + ";").Contains(";" + j.ToString() + ";") || MultipleEmailMode))
