@@ -23,7 +23,7 @@ namespace QIOutlookAddIn
             StartPosition = FormStartPosition.CenterParent;
             ShowInTaskbar = false;
             listAttachments = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };
-            Panel panelBottom = new Panel { Dock = DockStyle.Bottom, Height = 40 };
+            Panel panelBottom = new Panel { Dock = DockStyle.Bottom, Size = new Size(360, 40) };
             Button btnOK = new Button { Text = "OK", DialogResult = DialogResult.OK, Size = new Size(80, 25), Location = new Point(180, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right };
             Button btnCancel = new Button { Text = ThisAddIn.oPlugin.rs.GetString("strCancel"), DialogResult = DialogResult.Cancel, Size = new Size(80, 25), Location = new Point(270, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right };
             panelBottom.Controls.AddRange(new Control[] { btnOK, btnCancel });

@@ -130,8 +130,8 @@ namespace QIOutlookAddIn
 
         /// <summary>
         /// When nothing is ticked, the highlighted rows are ticked instead. Setting Checked here
-        /// raises ItemChecked, which refreshes labelEmails. btnOK carries DialogResult.OK, so the
-        /// form closes after this handler.
+        /// raises ItemChecked, which refreshes labelEmails. btnOK_Click sets DialogResult.OK after
+        /// this, so the form closes only then.
         /// </summary>
         private void PerformSelectEmail()
         {
@@ -244,6 +244,8 @@ namespace QIOutlookAddIn
         private void btnOK_Click(object sender, EventArgs e)
         {
             PerformSelectEmail();
+            // Set here, after the choice is read: Mono closes a dialog as soon as DialogResult is set.
+            DialogResult = DialogResult.OK;
         }
 
         private void btnCancel_Click(object sender, EventArgs e)

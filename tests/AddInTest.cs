@@ -30,6 +30,8 @@ namespace QIOutlookAddIn.Tests
             Environment.SetEnvironmentVariable("QI_DATABASE", Path.Combine(Dir, "qi.db"));
             TEConnect.Seed(TEConnect.DatabaseFile);
             Properties.Settings.Default.Reset();
+            foreach (System.Configuration.SettingsProperty sp in Properties.Settings.Default.Properties) // saved as they are (Mono saves a default as "")
+                Properties.Settings.Default[sp.Name] = Properties.Settings.Default[sp.Name];
             Properties.Settings.Default.QIUserName = "eva";
             Properties.Settings.Default.Save();
             foreach (string field in new[] { "_ThisAddIn", "_factory" })

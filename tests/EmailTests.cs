@@ -43,7 +43,9 @@ namespace QIOutlookAddIn.Tests
                     CheckedListBox list = (CheckedListBox)f.Controls.OfType<CheckedListBox>().Single();
                     Assert.Equal(2, list.Items.Count);
                     list.SetItemChecked(1, false);
-                    f.DialogResult = DialogResult.OK;
+                    foreach (Button b in new[] { (Button)f.AcceptButton, (Button)f.CancelButton })
+                        Assert.True(b.Parent.ClientRectangle.Contains(b.Bounds), b.Text + " lies off the dialog");
+                    ((Button)f.AcceptButton).PerformClick();
                 }))
                 Assert.True(Host.ExplorerRibbon.Click("ribtnSyncSelItem"));
 

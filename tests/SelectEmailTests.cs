@@ -33,5 +33,21 @@ namespace QIOutlookAddIn.Tests
             MailItem mail = (MailItem)compose.Item;
             Assert.Equal(new[] { "info@alfa.cz", "jan.novak@alfa.cz" }, mail.Recipients.Cast<Recipient>().Select(r => r.Address).OrderBy(a => a));
         }
+
+        [Fact]
+        public void AHighlightedRowIsTakenWhenNoneIsTicked()
+        {
+            HostInspector compose = Host.NewMail();
+            compose.Activate();
+            using (new Dialogs(f =>
+            {
+                ((SelectEmail)f).textBoxFilterValue.Text = "jan.novak";
+                f.Press("btnLoadQI");
+                f.Ctl<ListView>("lvEmailList").Items[0].Selected = true;
+                f.Press("btnOK");
+            }))
+                Assert.True(compose.Ribbon.Click("btnSelectEmail"));
+            Assert.Equal(new[] { "jan.novak@alfa.cz" }, ((MailItem)compose.Item).Recipients.Cast<Recipient>().Select(r => r.Address));
+        }
     }
 }
