@@ -411,7 +411,8 @@ namespace QIOutlookAddIn
                 var item = contactList.SelectedItems[0];
                 Outlook.ContactItem contact = (Outlook.ContactItem)item.Tag;
 
-                SetChangesInfo(contact);
+                // QIContact stays null when the QI read failed; there is then nothing to compare.
+                if (QIContact != null) SetChangesInfo(contact);
 
                 // Picking a contact switches the mode to updating it, away from the designer
                 // default of creating a new one.

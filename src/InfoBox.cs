@@ -59,12 +59,11 @@ namespace QIOutlookAddIn
             get { return labelInfo.Text; }
             set
             {
-                // The new size is derived from the label's current size, which an earlier call
-                // left at the client size minus 20, so later messages keep the same box size
-                // unless a clamp applies.
+                // The new size is derived from the size the new text needs, so a longer or
+                // multi-line message grows the box.
                 labelInfo.Text = value;
                 // --- 1. Výpočet optimalizované velikosti ---
-                Size newSize = new Size(labelInfo.Width + 20, labelInfo.Height + 20);
+                Size newSize = labelInfo.GetPreferredSize(Size.Empty) + new Size(20, 20);
 
                 // Aplikace minimální a maximální velikosti
                 if (newSize.Height < 40) newSize.Height = 40;
@@ -98,7 +97,8 @@ namespace QIOutlookAddIn
                 this.ClientSize = newSize;
 
                 // Show makes the window visible on first use; Refresh paints at once instead of
-                // waiting for the message loop.
+                // waiting for the message loop. A hidden box starts a new operation, not cancelled.
+                if (!Visible) cancelled = false;
                 this.Show();
                 labelInfo.Refresh();
 
@@ -219,7 +219,7 @@ namespace QIOutlookAddIn
         private void BtnCancel_Click(object sender, EventArgs e)
         {
             // Clicking only sets the flag, and running work sees it only by reading Cancelled;
-            // nothing in this class clears it again.
+            // the next message to the hidden box clears it again.
             cancelled = true;
         }
 
@@ -230,11 +230,12 @@ namespace QIOutlookAddIn
 
         /// <summary>
         /// Closing by the title bar button is cancelled and the form hidden, keeping the instance
-        /// and its Cancelled state usable.
+        /// and its Cancelled state usable. Other closes (application exit, shutdown) go through.
         /// </summary>
         private void FormInfoMess_FormClosing(object sender, FormClosingEventArgs e)
         {
             // zrušení ukončování (křížkem)
+            if (e.CloseReason != CloseReason.UserClosing) return;
             e.Cancel = true;
             ((Form)sender).Hide();
         }

@@ -58,6 +58,7 @@ namespace QIOutlookAddIn
                 AddStringToLog("Meassure " + meassureName + " ended. Completed in " + ms.ToString() + "ms");
                 meassuring = false;
                 ThisAddIn.oPlugin.AddStringToLog(result, false);
+                result = Environment.NewLine;
             }
         }
     }

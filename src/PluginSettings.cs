@@ -115,8 +115,9 @@ namespace QIOutlookAddIn
                     if (PSapiCls.EnumProcessModules(ThisAddIn.oPlugin.OutlookHandle, hMods, hMods.Length * uiSize, ref cbNeeded))
                     {
                         // cbNeeded is a byte count, so dividing by the handle size gives the
-                        // module count; for example, 1600 bytes / 8 = 200 modules.
-                        int uiTotalNumberofModules = cbNeeded / uiSize;
+                        // module count; for example, 1600 bytes / 8 = 200 modules. Only the
+                        // 1024 that fit in hMods are listed.
+                        int uiTotalNumberofModules = Math.Min(cbNeeded / uiSize, hMods.Length);
                         for (int uiCounter = 0; uiCounter < uiTotalNumberofModules; uiCounter++)
                         {
                             // Paths longer than the 200-character buffer come back cut off; iRet
@@ -432,10 +433,10 @@ namespace QIOutlookAddIn
                 }
                 catch (System.Exception ex)
                 {
-                    // Exceptions are shown only when Ladeni is set; otherwise the dialog still
-                    // closes.
-                    if (ThisAddIn.oPlugin.Ladeni)
-                        ThisAddIn.DoException(ex, "", false);
+                    // The error is shown and the dialog stays open, so settings are not left
+                    // partly applied without notice.
+                    ThisAddIn.DoException(ex, "", false);
+                    e.Cancel = true;
                 }
             }
         }
@@ -557,6 +558,7 @@ namespace QIOutlookAddIn
                     }
                 }
             }
+            frm.Dispose();
         }
 
         private void button1_Click(object sender, EventArgs e)
@@ -601,6 +603,7 @@ namespace QIOutlookAddIn
 					}
 				}
 			}
+			frm.Dispose();
 		}
 
 		private void btnSelectTask_Click(object sender, EventArgs e)
@@ -626,6 +629,7 @@ namespace QIOutlookAddIn
 					}
 				}
 			}
+			frm.Dispose();
 		}
 
 		private void btnCleanContact_Click(object sender, EventArgs e)

@@ -223,7 +223,10 @@ namespace QIOutlookAddIn
                     // works out the final state and writes it back through oState.
                     MsoButtonState oState = (bPressed == true ? MsoButtonState.msoButtonUp : MsoButtonState.msoButtonDown);
                     Microsoft.Office.Interop.Outlook.Explorer oExplorer = ThisAddIn.oPlugin.oActiveExplorer;
-                    ThisAddIn.oPlugin.SetSynchronize(ref oState, false, oExplorer.Selection, true);
+                    Microsoft.Office.Interop.Outlook.Selection oSel = oExplorer.Selection;
+                    ThisAddIn.oPlugin.SetSynchronize(ref oState, false, oSel, true);
+                    ThisAddIn.oPlugin.Release(oSel, 0, false);
+                    oSel = null;
                     oExplorer = null;
                     // If SetSynchronize did not end in the state the user clicked to, the control
                     // is invalidated so ribtnIncludeToSync_GetPressed re-reads the true state of
@@ -300,8 +303,8 @@ namespace QIOutlookAddIn
         public void ribtnSelContactFromQI_Click(Microsoft.Office.Core.IRibbonControl control)
         {
             // The dialog is modal, so Outlook waits until the contact picker is closed.
-            SendContactToOutlook oValueDialog = new SendContactToOutlook();
-            oValueDialog.ShowDialog();
+            using (SendContactToOutlook oValueDialog = new SendContactToOutlook())
+                oValueDialog.ShowDialog();
         }
 
         public string ribtnSyncMailFlags_GetLabel(Microsoft.Office.Core.IRibbonControl control) { return ThisAddIn.oPlugin.rs.GetString("strSyncMailFlags"); }
@@ -385,7 +388,9 @@ namespace QIOutlookAddIn
                                 if ((oColumnFormat.Label == "QI") || (oColumnFormat.Label == "EmailIsInQI")) bPressed = true;
                             }
                             catch { }
+                            ThisAddIn.oPlugin.Release(oColumnFormat, 0, false); oColumnFormat = null;
                         }
+                        ThisAddIn.oPlugin.Release(oViewField, 0, false); oViewField = null;
                     }
                 }
                 catch (System.Exception ex)

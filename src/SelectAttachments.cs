@@ -40,8 +40,11 @@ namespace QIOutlookAddIn
         public static bool IsRegularAttachment(Attachment oAttachment, MailItem oMail)
         {
             PropertyAccessor Props = oAttachment.PropertyAccessor;
-            string sContentID = (string)Props.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E");
-            long attachmentFlags = (long)Props.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x37140003");
+            // Either property may be missing on a plain attached file; reading it then throws.
+            string sContentID = "";
+            long attachmentFlags = 0;
+            try { sContentID = (string)Props.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E"); } catch { }
+            try { attachmentFlags = (long)Props.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x37140003"); } catch { }
             return (oAttachment.Type == OlAttachmentType.olByValue || oAttachment.Type == OlAttachmentType.olEmbeddeditem) && ((attachmentFlags & 0x00000004) == 0)
                 && (string.IsNullOrEmpty(sContentID) || string.IsNullOrEmpty(oMail.HTMLBody) || !oMail.HTMLBody.Contains(sContentID));
         }

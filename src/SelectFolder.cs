@@ -129,11 +129,10 @@ namespace QIOutlookAddIn
 
                                 if (oChildFolder.Folders[k].EntryID == SelectedFolderEntryId)
                                 {
-                                    // mark this node and select its parent
+                                    // mark this node and select it, so Enter and double-click keep
+                                    // the saved subfolder
                                     newSubSubNode.NodeFont = new Font(treeViewCalendars.Font, FontStyle.Bold);
-                                    // The parent node is selected here, not the subfolder itself,
-                                    // so a saved subfolder shows in bold under a selected parent.
-                                    tvNodeToType = newSubNode;
+                                    tvNodeToType = newSubSubNode;
                                 }
 
                                 newSubSubNode.Tag = oChildFolder.Folders[k].EntryID;

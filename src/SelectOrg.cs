@@ -150,13 +150,16 @@ namespace QIOutlookAddIn
             {
                 ThisAddIn.DoException(e, "", false);
             }
+            // The form may never be shown, so what this opened is released here; Shown opens it
+            // again.
+            CloseDR();
 
             return (okNalezeno);
         }
 
         /// <summary>
         /// Uses the COM dataset when bComDll is set and the native handle otherwise. A positive HDS
-        /// means the handle is already open and is kept. On failure the form is closed and false is
+        /// or an existing DS means the data set is already open and is kept. On failure the form is closed and false is
         /// returned.
         /// </summary>
         private bool OpenDR()
@@ -170,7 +173,7 @@ namespace QIOutlookAddIn
                     string AccessType = "dsaReadNonVisible";
                     // The time of opening, with milliseconds, in a fixed culture-independent
                     // layout.
-                    string TimeWhere = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
+                    string TimeWhere = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
                     if (ThisAddIn.oPlugin.bComDll)
                     {
                         if ((DS == null))
@@ -181,8 +184,9 @@ namespace QIOutlookAddIn
                             DS.SetParam("ACCESSTYPE", AccessType);
                             DS.SetParam("TIMEWHERE", TimeWhere);
                             DS.SetParam("CHECKRIGHTS", "1");
-                            OpenDR_Ok = DS != null;
                         }
+                        // A DS already there (FindOrgByEmail) is kept, as a positive HDS is.
+                        OpenDR_Ok = DS != null;
                     }
                     else
                     {

@@ -202,6 +202,9 @@ namespace QIOutlookAddIn
             {
                 ThisAddIn.DoException(Exc);
             }
+            // The form may never be shown, so what this opened is released here; Shown opens it
+            // again.
+            CloseDR();
             return Result;
         }
         #endregion
@@ -222,7 +225,7 @@ namespace QIOutlookAddIn
             if (ThisAddIn.oPlugin.ConnectQI())
             {
                 // A positive HDS means the proxy dataset is already open and is reused. In COM
-                // mode HDS is never set, so the outcome depends on DS being null.
+                // mode HDS is never set, and an existing DS is reused the same way.
                 Result = (HDS.ToInt64() > 0);
                 if (!Result)
                 {
@@ -232,7 +235,7 @@ namespace QIOutlookAddIn
                     string AccessType = "dsaViewNonVisible";
                     // Millisecond timestamp in "yyyy-MM-dd HH:mm:ss.fff" form, for example
                     // "2024-03-05 14:07:09.123", passed as TIMEWHERE.
-                    string TimeStamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
+                    string TimeStamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
                     if (ThisAddIn.oPlugin.bComDll)
                     {
                         // -------------------------------
@@ -245,8 +248,9 @@ namespace QIOutlookAddIn
                             DS.SetParam("ACCESSTYPE", AccessType);
                             DS.SetParam("TIMEWHERE", TimeStamp);
                             DS.SetParam("CHECKRIGHTS", "1");
-                            Result = (this.DS != null);
                         }
+                        // A DS already there (FindPersonByEmail) is kept, as a positive HDS is.
+                        Result = (this.DS != null);
                     }
                     else
                     {

@@ -58,7 +58,7 @@ namespace QIOutlookAddIn
                 {
                     string sAccessType = "dsaViewNonVisible";
                     // Current local time to the millisecond, sent as the TIMEWHERE parameter.
-                    string sTimeWhere = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
+                    string sTimeWhere = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
                     if (ThisAddIn.oPlugin.bComDll)
                     {
                         if (DS == null)
@@ -245,6 +245,7 @@ namespace QIOutlookAddIn
                             finally
                             {
                                 DS.Close();
+                                DS.DestroyDS();
                                 DS = null;
                             }
                         }

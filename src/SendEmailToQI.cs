@@ -101,7 +101,7 @@ namespace QIOutlookAddIn
             bool bOpened = false;
             if (ThisAddIn.oPlugin.ConnectQI(false, out WasConnected))
             {
-                string momentalni_cas = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
+                string momentalni_cas = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
                 if (ThisAddIn.oPlugin.bComDll)
                 {
                     if (DS == null)
@@ -868,8 +868,8 @@ namespace QIOutlookAddIn
                         Parameters["Skryta"] = oMailItem.BCC;
                     }
                     Parameters["AdrOdpoved"] = GetReplyAddress(oMailItem);
-                    Parameters["DatOdes"] = oMailItem.SentOn.ToString("yyyy-MM-dd HH:mm:ss");
-                    Parameters["DatVytv"] = DatVytv.ToString("yyyy-MM-dd HH:mm:ss");
+                    Parameters["DatOdes"] = oMailItem.SentOn.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                    Parameters["DatVytv"] = DatVytv.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                     Parameters["DruhKom"] = SentMail.ToString();
                     Parameters["FormatTextu"] = FormatTextu.ToString();
                     if (FormatTextu == "1")
@@ -918,7 +918,9 @@ namespace QIOutlookAddIn
                             System.IO.File.Delete(sFileName);
                         }
                         resultStr = ThisAddIn.ByteArrayToString(content);
-                        AttachmentContentID = (string)Props.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E");
+                        // A regular attached file often has no content ID, and reading it then throws.
+                        try { AttachmentContentID = (string)Props.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001E"); }
+                        catch { AttachmentContentID = ""; }
 
                         // attachment is a regular one if attachment method is olByValue or olEmbeddedItem, it's not "hidden inline attachment" and the HTML body doesn't refer to its AttachmentContentID
                         if (SelectAttachments.IsRegularAttachment(oAttachment, oMailItem))

@@ -137,6 +137,20 @@ namespace QIOutlookAddIn.Tests
         }
 
         [Fact]
+        public void FindingByEmailTakesTheOnlyMatchAndReleasesTheConnection()
+        {
+            using (SelectOrg org = new SelectOrg { FilterEmail = "info@beta.cz" })
+            using (SelectPerson person = new SelectPerson { FilterEmail = "jan.novak@alfa.cz" })
+            {
+                Assert.True(org.FindOrgByEmail());
+                Assert.Equal("202,10", org.SelectedOrgID);
+                Assert.True(person.FindPersonByEmail());
+                Assert.Equal("101,10", person.SelectedOsobaID);
+            }
+            Assert.False(Plugin.QIConnected);
+        }
+
+        [Fact]
         public void SelectActionFindsALiteralPercentAndShowsStateAndDescription()
         {
             using (SelectAction form = new SelectAction())

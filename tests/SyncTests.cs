@@ -96,6 +96,7 @@ namespace QIOutlookAddIn.Tests
                 Assert.Equal("Petra Svobodová", list.Items.Cast<ListViewItem>().Single().Text);
                 list.Items[0].Selected = true;
                 Assert.True(d.Ctl<RadioButton>("rbUpdateSelected").Checked);
+                Assert.Contains("Funkce: \túčetní", d.Ctl<RichTextBox>("contactChangesInfo").Text);
                 d.Press("btnUpdate");
             }, Success);
 
@@ -172,6 +173,24 @@ namespace QIOutlookAddIn.Tests
             Assert.Empty(Rows(Actions));
             Assert.Null(QIID(party));
             Assert.False(window.Ribbon["toggleButtonSynchronize"].Pressed);
+        }
+
+        [Fact]
+        public void TheProgressBoxGrowsForALongerMessageAndANewOperationStartsNotCancelled()
+        {
+            using (InfoBox box = new InfoBox(Str("strSynchronizing")))
+            {
+                int height = box.ClientSize.Height;
+                box.Message = "Calendar\nContacts\nTasks\nInbox";
+                Assert.True(box.ClientSize.Height > height, "the longer message is clipped");
+                box.ShowCancelButton = true;
+                box.Controls.OfType<Button>().Single().PerformClick();
+                Assert.True(box.Cancelled);
+                box.Close(); // the title bar's close hides the box for the next operation
+                Assert.False(box.IsDisposed);
+                box.Message = Str("strSynchronizing");
+                Assert.False(box.Cancelled);
+            }
         }
 
         [Fact]
