@@ -205,6 +205,7 @@ namespace InstallHelper
                             found = true;
                             break;
                         }
+                        oKey.Close();
                     }
                     if (!found)
                     {
@@ -245,6 +246,7 @@ namespace InstallHelper
                                 found = true;
                                 break;
                             }
+                            oKey.Close();
                         }
                     }
                     if (!found)
@@ -271,6 +273,7 @@ namespace InstallHelper
                             found = true;
                             break;
                         }
+                        oKey.Close();
                     }
                     if (!found)
                     {
@@ -302,6 +305,7 @@ namespace InstallHelper
                             found = true;
                             break;
                         }
+                        oKey.Close();
                     }
                     if (!found)
                     {
@@ -328,7 +332,24 @@ namespace InstallHelper
                     }
                 }
             }
+            if (parentKey != null)
+            {
+                parentKey.Close();
+            }
             return oKey;
+        }
+
+        /// <summary>
+        /// Whether GetRegistryKey finds the key; the key it returns is closed again.
+        /// </summary>
+        private bool KeyFound(RegType oRegType, AccessType oAccessType)
+        {
+            RegistryKey oKey = GetRegistryKey(oRegType, oAccessType);
+            if (oKey != null)
+            {
+                oKey.Close();
+            }
+            return (oKey != null);
         }
 
         #endregion Registry functions
@@ -379,6 +400,9 @@ namespace InstallHelper
                     // The unboxing cast throws if LoadBehavior is stored as anything other than a
                     // DWORD. The outer catch reports that.
                     this.LoadBehavior = (int)regKey.GetValue("LoadBehavior", 0);
+                    this.FriendlyName = (string)regKey.GetValue("FriendlyName", "");
+                    this.Description = (string)regKey.GetValue("Description", "");
+                    regKey.Close();
                     string path = this.Manifest;
                     if (path.ToLower().StartsWith("file:///"))
                     {
@@ -431,6 +455,7 @@ namespace InstallHelper
                 {
                     KeyInclusion = regKey.ToString();
                     this.Url = (string)regKey.GetValue("Url");
+                    regKey.Close();
                 }
 
                 regKey = GetRegistryKey(RegType.SolutionMetadata, AccessType.Get);
@@ -439,6 +464,7 @@ namespace InstallHelper
                 {
                     KeySolutionMetadata = regKey.ToString();
                     this.addInName = (string)regKey.GetValue("addInName", "");
+                    regKey.Close();
                 }
 
                 regKey = GetRegistryKey(RegType.Solutions, AccessType.Get);
@@ -449,6 +475,7 @@ namespace InstallHelper
                     this.SubscriptionID = (string)regKey.GetValue("SubscriptionID");
                     this.ApplicationID = (string)regKey.GetValue("ApplicationID");
                     this.ProductName = (string)regKey.GetValue("ProductName");
+                    regKey.Close();
                 }
 
                 regKey = GetRegistryKey(RegType.Uninstall, AccessType.Get);
@@ -461,6 +488,7 @@ namespace InstallHelper
                     this.Publisher = (string)regKey.GetValue("Publisher");
                     this.UrlUpdateInfo = (string)regKey.GetValue("UrlUpdateInfo");
                     this.UninstallString = (string)regKey.GetValue("UninstallString");
+                    regKey.Close();
                 }
             }
             catch (Exception e)
@@ -527,7 +555,7 @@ namespace InstallHelper
 
                                         try
                                         {
-                                            XmlTextReader reader = new XmlTextReader(NewPluginInstPath + ManifestFileName);
+                                            using XmlTextReader reader = new XmlTextReader(NewPluginInstPath + ManifestFileName);
                                             // Leaving XmlResolver null stops the reader from
                                             // fetching DTDs or external entities that the manifest
                                             // refers to.
@@ -600,10 +628,10 @@ namespace InstallHelper
                                         }
                                         catch (Exception e)
                                         {
-                                            // A manifest that cannot be read is reported, but the
-                                            // registry is still rewritten with whatever fields
-                                            // were parsed before the error.
+                                            // A manifest that cannot be read is reported, and the
+                                            // registry is left as it was.
                                             MessageBox.Show("Error reading " + NewPluginInstPath + ManifestFileName + ": " + e.Message + (e.InnerException != null ? "\nInnerException: " + e.InnerException.Message : ""), PluginTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                            return false;
                                         }
 
                                         // i counts successful steps: 1 after AddIns and 3 after
@@ -639,13 +667,13 @@ namespace InstallHelper
 
                                             regKey = GetRegistryKey(RegType.Solutions, AccessType.Set);
                                             int ii = -1;
-                                            // Tests the subkeys of the found Solutions key itself.
-                                            // When there are any, the existing ApplicationID (read
-                                            // by GetPluginInstPath) is edited in place; when there
-                                            // are none, a new ApplicationID is built from the
-                                            // manifest identity together with the subscription
-                                            // defaults.
-                                            if (regKey.SubKeyCount > 0)
+                                            // An existing Solutions entry holds values, a newly
+                                            // created one none. When there are any, the existing
+                                            // ApplicationID (read by GetPluginInstPath) is edited in
+                                            // place; when there are none, a new ApplicationID is
+                                            // built from the manifest identity together with the
+                                            // subscription defaults.
+                                            if (regKey.ValueCount > 0)
                                             {
                                                 ii = ApplicationID.ToLower().IndexOf(zPluginInstPath.ToLower());
                                             }
@@ -696,10 +724,11 @@ namespace InstallHelper
                                             string PublicKey = "<RSAKeyValue><Modulus>" + KeyModulus + "</Modulus><Exponent>" + KeyExponent + "</Exponent></RSAKeyValue>";
                                             regKey.SetValue("PublicKey", PublicKey, RegistryValueKind.String);
                                             regKey.SetValue("Url", znewManifest, RegistryValueKind.String);
+                                            regKey.Close();
 
                                             // Only looks the entry up; SolutionMetadata is neither
                                             // created nor changed here.
-                                            regKey = GetRegistryKey(RegType.SolutionMetadata, AccessType.Set);
+                                            KeyFound(RegType.SolutionMetadata, AccessType.Set);
 
                                             regKey = GetRegistryKey(RegType.Uninstall, AccessType.Set);
                                             if (regKey != null)
@@ -784,15 +813,15 @@ namespace InstallHelper
         {
             bool Uninstalled = false;
 
-            if ((GetRegistryKey(RegType.AddIns, AccessType.Get) == null) || (GetRegistryKey(RegType.AddIns, AccessType.Delete) != null))
+            if (!KeyFound(RegType.AddIns, AccessType.Get) || KeyFound(RegType.AddIns, AccessType.Delete))
             {
-                if ((GetRegistryKey(RegType.Inclusion, AccessType.Get) == null) || (GetRegistryKey(RegType.Inclusion, AccessType.Delete) != null))
+                if (!KeyFound(RegType.Inclusion, AccessType.Get) || KeyFound(RegType.Inclusion, AccessType.Delete))
                 {
-                    if ((GetRegistryKey(RegType.SolutionMetadata, AccessType.Get) == null) || (GetRegistryKey(RegType.SolutionMetadata, AccessType.Delete) != null))
+                    if (!KeyFound(RegType.SolutionMetadata, AccessType.Get) || KeyFound(RegType.SolutionMetadata, AccessType.Delete))
                     {
-                        if ((GetRegistryKey(RegType.Solutions, AccessType.Get) == null) || (GetRegistryKey(RegType.Solutions, AccessType.Delete) != null))
+                        if (!KeyFound(RegType.Solutions, AccessType.Get) || KeyFound(RegType.Solutions, AccessType.Delete))
                         {
-                            if ((GetRegistryKey(RegType.Uninstall, AccessType.Get) == null) || (GetRegistryKey(RegType.Uninstall, AccessType.Delete) != null))
+                            if (!KeyFound(RegType.Uninstall, AccessType.Get) || KeyFound(RegType.Uninstall, AccessType.Delete))
                             {
                                 MessageBox.Show(strPluginUninstalled, PluginTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
                                 Uninstalled = true;
