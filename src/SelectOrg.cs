@@ -159,8 +159,8 @@ namespace QIOutlookAddIn
 
         /// <summary>
         /// Uses the COM dataset when bComDll is set and the native handle otherwise. A positive HDS
-        /// or an existing DS means the data set is already open and is kept. On failure the form is closed and false is
-        /// returned.
+        /// or an existing DS means the data set is already open and is kept. On failure the form is
+        /// closed and false is returned.
         /// </summary>
         private bool OpenDR()
         {
@@ -185,7 +185,7 @@ namespace QIOutlookAddIn
                             DS.SetParam("TIMEWHERE", TimeWhere);
                             DS.SetParam("CHECKRIGHTS", "1");
                         }
-                        // A DS already there (FindOrgByEmail) is kept, as a positive HDS is.
+                        // A DS already there is kept, as a positive HDS is.
                         OpenDR_Ok = DS != null;
                     }
                     else

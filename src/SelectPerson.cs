@@ -249,7 +249,7 @@ namespace QIOutlookAddIn
                             DS.SetParam("TIMEWHERE", TimeStamp);
                             DS.SetParam("CHECKRIGHTS", "1");
                         }
-                        // A DS already there (FindPersonByEmail) is kept, as a positive HDS is.
+                        // A DS already there is kept, as a positive HDS is.
                         Result = (this.DS != null);
                     }
                     else
