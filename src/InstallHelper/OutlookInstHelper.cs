@@ -194,8 +194,8 @@ namespace InstallHelper
                     {
                         parentKey = Registry.CurrentUser.CreateSubKey(sRegKey3);
                     }
-                    // The loop leaves oKey on the last subkey examined, so line 161 must clear it
-                    // when nothing matched.
+                    // The loop leaves oKey on the last subkey examined, so the !found branch below must
+                    // clear it when nothing matched.
                     foreach (string subkeyName in parentKey.GetSubKeyNames())
                     {
                         oKey = parentKey.OpenSubKey(subkeyName, true);
@@ -635,8 +635,9 @@ namespace InstallHelper
                                         }
 
                                         // i counts successful steps: 1 after AddIns and 3 after
-                                        // Solutions. Line 575 reuses i for a string index, and 597
-                                        // then reports success whenever that index is positive.
+                                        // Solutions. The Uninstall step reuses i for a string index,
+                                        // and result then reports success whenever that index is
+                                        // positive.
                                         i = 0;
                                         rkParent = regKey = GetRegistryKey(RegType.AddIns, AccessType.Set);
                                         try
@@ -683,7 +684,7 @@ namespace InstallHelper
                                                 string key4_2 = AsIdpublicKeyToken;
                                                 ApplicationID = znewManifest + "#" + PluginTitle + ", Version=" + vers + ", Culture=" + AsIdlanguage + ", PublicKeyToken=" + key4_2 + ", processorArchitecture=" + AsIdprocessorArchitecture + " /" +
                                                                                 DllFileName + ", Version=" + vers + ", Culture=" + AsIdlanguage + ", PublicKeyToken=" + key4_2 + ", processorArchitecture=" + AsIdprocessorArchitecture + ", type=" + AsIdtype;
-                                                // Setting ii to the full length makes line 553 skip
+                                                // Setting ii to the full length makes the check below skip
                                                 // the path replacement, because the new ID already
                                                 // holds the new path.
                                                 ii = ApplicationID.Length;
@@ -764,7 +765,7 @@ namespace InstallHelper
                                         if (result)
                                         {
                                             // Kept with its trailing backslash, which the next
-                                            // comparison at line 414 relies on.
+                                            // comparison in SetPluginInstPath relies on.
                                             PluginInstPath = NewPluginInstPath;
                                             MessageBox.Show(strPluginInstPathChanged, PluginTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
                                         }
