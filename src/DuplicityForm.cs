@@ -145,43 +145,43 @@ namespace QIOutlookAddIn
                         // values for comparison in SetChangesInfo.
                         QIContact = ThisAddIn.oPlugin.Application.CreateItem(Outlook.OlItemType.olContactItem);
 
-                        QIContact.FirstName = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Jmeno));
-                        QIContact.LastName = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Prijmeni));
+                        QIContact.FirstName = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Jmeno));
+                        QIContact.LastName = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Prijmeni));
 
                         // The surname is read first because it picks the company source. An empty
                         // surname takes the company name from ID_NazevSubjektu instead of
                         // ID_Spolecnost.
                         if (QIContact.LastName != "")
-                            QIContact.CompanyName = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Spolecnost));
+                            QIContact.CompanyName = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Spolecnost));
                         else
-                            QIContact.CompanyName = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_NazevSubjektu));
+                            QIContact.CompanyName = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_NazevSubjektu));
 
-                        QIContact.MiddleName = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_DalsiJmeno));
-                        QIContact.Title = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_TitulPred));
-                        QIContact.Suffix = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_TitulZa));
-                        QIContact.JobTitle = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Funkce));
+                        QIContact.MiddleName = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_DalsiJmeno));
+                        QIContact.Title = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_TitulPred));
+                        QIContact.Suffix = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_TitulZa));
+                        QIContact.JobTitle = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Funkce));
 
-                        QIContact.Email1Address = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Email));
-                        QIContact.Email2Address = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Email2));
-                        QIContact.Email3Address = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Email3));
+                        QIContact.Email1Address = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Email));
+                        QIContact.Email2Address = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Email2));
+                        QIContact.Email3Address = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Email3));
 
-                        QIContact.OtherTelephoneNumber = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Jine));
-                        QIContact.PagerNumber = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Operator));
-                        QIContact.OtherFaxNumber = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_FaxJiny));
-                        QIContact.HomeFaxNumber = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_FaxDomu));
-                        QIContact.BusinessFaxNumber = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_FaxZamestnani));
-                        QIContact.HomeTelephoneNumber = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Domu));
-                        QIContact.Home2TelephoneNumber = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Domu2));
-                        QIContact.BusinessTelephoneNumber = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Zamestnani));
-                        QIContact.Business2TelephoneNumber = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Zamestnani2));
-                        QIContact.MobileTelephoneNumber = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Mobilni));
-                        QIContact.CompanyMainTelephoneNumber = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_SpolecnostTel));
+                        QIContact.OtherTelephoneNumber = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Jine));
+                        QIContact.PagerNumber = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Operator));
+                        QIContact.OtherFaxNumber = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_FaxJiny));
+                        QIContact.HomeFaxNumber = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_FaxDomu));
+                        QIContact.BusinessFaxNumber = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_FaxZamestnani));
+                        QIContact.HomeTelephoneNumber = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Domu));
+                        QIContact.Home2TelephoneNumber = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Domu2));
+                        QIContact.BusinessTelephoneNumber = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Zamestnani));
+                        QIContact.Business2TelephoneNumber = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Zamestnani2));
+                        QIContact.MobileTelephoneNumber = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Mobilni));
+                        QIContact.CompanyMainTelephoneNumber = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_SpolecnostTel));
 
-                        QIContact.HomeAddressCity = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Mesto));
-                        QIContact.HomeAddressCountry = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Stat));
-                        QIContact.HomeAddressPostalCode = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_PSC));
-                        QIContact.HomeAddressState = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Okres));
-                        QIContact.HomeAddressStreet = QIStrings.IsNull((string)EConnDataSet.GetFieldValue(ID_Ulice));
+                        QIContact.HomeAddressCity = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Mesto));
+                        QIContact.HomeAddressCountry = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Stat));
+                        QIContact.HomeAddressPostalCode = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_PSC));
+                        QIContact.HomeAddressState = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Okres));
+                        QIContact.HomeAddressStreet = QIStrings.IsNull(EConnDataSet.GetFieldValue(ID_Ulice));
 
                         // This return skips the native-handle path below. The inner finally still
                         // closes the data set, and the outer finally still disconnects.

@@ -168,7 +168,7 @@ namespace QIOutlookAddIn
         private void PluginSettings_Shown(object sender, EventArgs e)
         {
             // The MAPI namespace turns the stored folder EntryIDs into display names.
-            NameSpace oNS = (NameSpace)ThisAddIn.oPlugin.oOutlook.GetNamespace("MAPI");
+            NameSpace oNS = ThisAddIn.oPlugin.oOutlook.GetNamespace("MAPI");
 
             Icon = QIOutlookAddIn.Properties.Resources.FormIcon;
 
@@ -563,7 +563,7 @@ namespace QIOutlookAddIn
 
         private void button1_Click(object sender, EventArgs e)
         {
-            NameSpace oNS = (NameSpace)ThisAddIn.oPlugin.oOutlook.GetNamespace("MAPI");
+            NameSpace oNS = ThisAddIn.oPlugin.oOutlook.GetNamespace("MAPI");
             MAPIFolder folderKalendar = oNS.GetFolderFromID((string)textBoxSelectedCalendar.Tag, "");
 
             if (folderKalendar == null)

@@ -107,7 +107,7 @@ namespace QIOutlookAddIn
         public void DoShowMailFlag(bool bShow)
         {
             MAPIFolder oFolder = oActiveExplorer == null ? null : oActiveExplorer.CurrentFolder;
-            TableView oTableView = oFolder == null || oFolder.DefaultMessageClass != "IPM.Note" ? null : (object)oFolder.CurrentView as TableView;
+            TableView oTableView = oFolder == null || oFolder.DefaultMessageClass != "IPM.Note" ? null : oFolder.CurrentView as TableView;
             if (oTableView == null)
                 return;
             ViewFields oViewFields = oTableView.ViewFields;

@@ -366,7 +366,7 @@ namespace QIOutlookAddIn
                     // The column exists only in mail folders. Any other folder reports the button
                     // as not pressed.
                     if ((oFolder == null) || (oFolder.DefaultMessageClass != "IPM.Note")) return bPressed;
-                    oTableView = (object)oFolder.CurrentView as TableView;
+                    oTableView = oFolder.CurrentView as TableView;
                     oViewFields = oTableView.ViewFields;
                     for (int i = 1; i <= oViewFields.Count; i++)
                     {

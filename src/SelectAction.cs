@@ -209,7 +209,7 @@ namespace QIOutlookAddIn
 						// parameters as the handle path.
 						if (DS == null)
 						{
-							DS = (EConnectProxy.TEDataSet)ThisAddIn.oPlugin.EConnCls.CreateDS(AkceDSID);
+							DS = ThisAddIn.oPlugin.EConnCls.CreateDS(AkceDSID);
 							DS.SetParam("GETALL", "1");
 							DS.SetParam("ACCESSTYPE", AccessType);
 							DS.SetParam("CHECKRIGHTS", "1");
@@ -605,14 +605,14 @@ namespace QIOutlookAddIn
 								// The ID is the "ic,u" pair, in the same comma form as
 								// fFilterOrgID.
 								oAkce.ID = string.Format("{0},{1}", DS.GetFieldValue("ic"), DS.GetFieldValue("u"));
-								oAkce.Nazev = AkceNazev_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(AkceNazevID)) : "";
-								oAkce.State = new ActionState(AkceStav_isEnabled ? (string)DS.GetFieldValue(AkceStavID) : "");
-								oAkce.DueStart = new QIDateTime(AkcePlanZac_isEnabled ? (string)DS.GetFieldANSIValue(AkcePlanZacID) : "");
-								oAkce.DueEnd = new QIDateTime(AkcePlanKonec_isEnabled ? (string)DS.GetFieldANSIValue(AkcePlanKonecID) : "");
-								oAkce.RealStart = new QIDateTime(AkceSkutZac_isEnabled ? (string)DS.GetFieldANSIValue(AkceSkutZacID) : "");
-								oAkce.RealEnd = new QIDateTime(AkceSkutKonec_isEnabled ? (string)DS.GetFieldANSIValue(AkceSkutKonecID) : "");
-								oAkce.Kod = AkceKod_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(AkceKodID)) : "";
-								oAkce.Subjekt = AkceSubjekt_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(AkceSubjektID)) : "";
+								oAkce.Nazev = AkceNazev_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(AkceNazevID)) : "";
+								oAkce.State = new ActionState(AkceStav_isEnabled ? DS.GetFieldValue(AkceStavID) : "");
+								oAkce.DueStart = new QIDateTime(AkcePlanZac_isEnabled ? DS.GetFieldANSIValue(AkcePlanZacID) : "");
+								oAkce.DueEnd = new QIDateTime(AkcePlanKonec_isEnabled ? DS.GetFieldANSIValue(AkcePlanKonecID) : "");
+								oAkce.RealStart = new QIDateTime(AkceSkutZac_isEnabled ? DS.GetFieldANSIValue(AkceSkutZacID) : "");
+								oAkce.RealEnd = new QIDateTime(AkceSkutKonec_isEnabled ? DS.GetFieldANSIValue(AkceSkutKonecID) : "");
+								oAkce.Kod = AkceKod_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(AkceKodID)) : "";
+								oAkce.Subjekt = AkceSubjekt_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(AkceSubjektID)) : "";
 
 								oActionList.Add(oAkce);
 

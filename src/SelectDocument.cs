@@ -145,7 +145,7 @@ namespace QIOutlookAddIn
           {
             if (DS == null)
             {
-              DS = (EConnectProxy.TEDataSet)ThisAddIn.oPlugin.EConnCls.CreateDS(DokladyDSID);
+              DS = ThisAddIn.oPlugin.EConnCls.CreateDS(DokladyDSID);
               DS.SetParam("GETALL", "1");
               DS.SetParam("ACCESSTYPE", par_AccessType);
               DS.SetParam("CHECKRIGHTS", "1");
@@ -508,7 +508,7 @@ namespace QIOutlookAddIn
                 while (!DS.EOF())
                 {
                   Provede = Convert.ToInt32(QIStrings.IsNullNum(DS.GetFieldValue(DokladyPodporovanyTypID)));
-                  podporovanyTyp = QIStrings.IsNull((string)DS.GetFieldValue(DokladyTypDokladuID));
+                  podporovanyTyp = QIStrings.IsNull(DS.GetFieldValue(DokladyTypDokladuID));
                   // Only rows whose supported-type field equals 1 are listed, and ItemsCount
                   // counts just those.
                   if (Provede == 1)
@@ -527,11 +527,11 @@ namespace QIOutlookAddIn
                     DokladyCiziKod_isEnabled = (DS.GetFieldAccessType(DokladyCiziKodID) == 1);
                     DokladyTypDokladu_isEnabled = (DS.GetFieldAccessType(DokladyTypDokladuID) == 1);
 
-                    oDocument.EvCisDokl = this.DokladyEvidKod_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(DokladyEvidKodID)) : "";
-                    oDocument.DatVytvoreni = new QIDateTime(this.DokladyDatVytvor_isEnabled ? (string)DS.GetFieldANSIValue(DokladyDatVytvorID) : "");
-                    oDocument.Vytvoril = this.DokladyVytvoril_isEnabled ? (string)DS.GetFieldValue(DokladyVytvorilID) : "";
-                    oDocument.ObchPartner = this.DokladySubjekt_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(DokladySubjektID)) : "";
-                    oDocument.CiziIdentDokl = this.DokladyCiziKod_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(DokladyCiziKodID)) : "";
+                    oDocument.EvCisDokl = this.DokladyEvidKod_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(DokladyEvidKodID)) : "";
+                    oDocument.DatVytvoreni = new QIDateTime(this.DokladyDatVytvor_isEnabled ? DS.GetFieldANSIValue(DokladyDatVytvorID) : "");
+                    oDocument.Vytvoril = this.DokladyVytvoril_isEnabled ? DS.GetFieldValue(DokladyVytvorilID) : "";
+                    oDocument.ObchPartner = this.DokladySubjekt_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(DokladySubjektID)) : "";
+                    oDocument.CiziIdentDokl = this.DokladyCiziKod_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(DokladyCiziKodID)) : "";
                     oDocument.TypDokladu = podporovanyTyp;
 
                     oDocumentList.Add(oDocument);

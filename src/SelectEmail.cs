@@ -426,12 +426,12 @@ namespace QIOutlookAddIn
                                 this.SpojeniRole_isEnabled = DS.GetFieldAccessType(SpojeniRoleID) == 1;
                                 this.SpojeniPobocka_isEnabled = DS.GetFieldAccessType(SpojeniPobockaID) == 1;
                                 Kontakt oKon = new Kontakt();
-                                oKon.Nazev = (this.SpojeniNazev_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(SpojeniNazevID)) : "");
-                                oKon.Email = (this.SpojeniEmail_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(SpojeniEmailID)) : "");
-                                oKon.ObchPartner = (this.SpojeniObchP_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(SpojeniObchPID)) : "");
-                                oKon.Poznamka = (this.SpojeniPozn_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(SpojeniPoznID)) : "");
-                                oKon.Role = (this.SpojeniRole_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(SpojeniRoleID)) : "");
-                                oKon.Pobocka = (this.SpojeniPobocka_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(SpojeniPobockaID)) : "");
+                                oKon.Nazev = (this.SpojeniNazev_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(SpojeniNazevID)) : "");
+                                oKon.Email = (this.SpojeniEmail_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(SpojeniEmailID)) : "");
+                                oKon.ObchPartner = (this.SpojeniObchP_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(SpojeniObchPID)) : "");
+                                oKon.Poznamka = (this.SpojeniPozn_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(SpojeniPoznID)) : "");
+                                oKon.Role = (this.SpojeniRole_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(SpojeniRoleID)) : "");
+                                oKon.Pobocka = (this.SpojeniPobocka_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(SpojeniPobockaID)) : "");
                                 this.oKontakty.Add(oKon);
                                 DS.Next();
                             }

@@ -139,7 +139,7 @@ namespace QIOutlookAddIn
 
                 if (lvOrgList.Items.Count == 1)
                 {
-                    Org oOrg = (oOrgList[lvOrgList.Items[0].Index]);
+                    Org oOrg = oOrgList[lvOrgList.Items[0].Index];
                     // A branch ID, when present, is returned instead of the organisation ID.
                     fSelectedOrgID = (oOrg.PobockaID != null ? oOrg.PobockaID : oOrg.ID);
                     fSelectedOrgName = oOrg.Nazev;
@@ -178,7 +178,7 @@ namespace QIOutlookAddIn
                     {
                         if ((DS == null))
                         {
-                            DS = (TEDataSet)ThisAddIn.oPlugin.EConnCls.CreateDS(OrgDSID);
+                            DS = ThisAddIn.oPlugin.EConnCls.CreateDS(OrgDSID);
                             DS.SetParam("GETALL", "1");
                             DS.SetParam("NOMACROS", "0");
                             DS.SetParam("ACCESSTYPE", AccessType);
@@ -347,7 +347,7 @@ namespace QIOutlookAddIn
         {
             if (lvOrgList.SelectedItems.Count == 1)
             {
-                Org oOrg = (Org)(oOrgList[lvOrgList.SelectedItems[0].Index]);
+                Org oOrg = oOrgList[lvOrgList.SelectedItems[0].Index];
                 fSelectedOrgID = (oOrg.PobockaID != null ? oOrg.PobockaID : oOrg.ID);
                 fSelectedOrgName = oOrg.Nazev;
             }
@@ -509,7 +509,7 @@ namespace QIOutlookAddIn
                         {
                             // Params and the filter are set on a closed dataset and take effect on
                             // the next Open.
-                            if ((bool)DS.Active()) DS.Close();
+                            if (DS.Active()) DS.Close();
                             DS.SetParam("PARAMS", Params);
                             DS.SetParam("FILTER", OrgFilter);
                             // The COM path checks the row count before opening. The native path
@@ -519,7 +519,7 @@ namespace QIOutlookAddIn
                             else
                             {
                                 DS.Open();
-                                while (!(bool)DS.EOF())
+                                while (!DS.EOF())
                                 {
                                     ItemsCount++;
                                     // Access type is read on every row. A field whose access type
@@ -534,12 +534,12 @@ namespace QIOutlookAddIn
                                     // Organisation IDs take the form "ic,u", the same shape as
                                     // fFilterPersonID and PobockaID.
                                     oOrg.ID = String.Format("{0},{1}", DS.GetFieldValue("ic"), DS.GetFieldValue("u"));
-                                    oOrg.Nazev = (OrgNazev_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(OrgNazevID)) : "");
-                                    oOrg.Sidlo = (OrgSidlo_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(OrgSidloID)) : "");
-                                    oOrg.Ulice = (OrgUlice_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(OrgUliceID)) : "");
-                                    oOrg.PSC = (OrgPSC_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(OrgPSCID)) : "");
-                                    oOrg.Kod = (OrgKod_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(OrgKodID)) : "");
-                                    oOrg.Pobocka = (OrgPobocka_isEnabled ? QIStrings.IsNull((string)DS.GetFieldValue(OrgPobockaID)) : "");
+                                    oOrg.Nazev = (OrgNazev_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(OrgNazevID)) : "");
+                                    oOrg.Sidlo = (OrgSidlo_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(OrgSidloID)) : "");
+                                    oOrg.Ulice = (OrgUlice_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(OrgUliceID)) : "");
+                                    oOrg.PSC = (OrgPSC_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(OrgPSCID)) : "");
+                                    oOrg.Kod = (OrgKod_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(OrgKodID)) : "");
+                                    oOrg.Pobocka = (OrgPobocka_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(OrgPobockaID)) : "");
                                     // The two paths decide a branch differently. COM sets
                                     // PobockaID when the branch ic field is not null. The native
                                     // path sets it when the branch name is non-empty.
@@ -554,8 +554,8 @@ namespace QIOutlookAddIn
                         {
                             // An open handle is closed first so the new PARAMS and FILTER apply on
                             // DSOpen.
-                            if (EConnectCls.DSActive(HDS) == 1) { P = (int)ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSClose(HDS), ref L0, ThisAddIn.TypHlas.Dlg); }
-                            P = (int)ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "PARAMS", Params, Params.Length), ref L0, ThisAddIn.TypHlas.Dlg);
+                            if (EConnectCls.DSActive(HDS) == 1) { P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSClose(HDS), ref L0, ThisAddIn.TypHlas.Dlg); }
+                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "PARAMS", Params, Params.Length), ref L0, ThisAddIn.TypHlas.Dlg);
                             if (ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "FILTER", OrgFilter, OrgFilter.Length), ref L0, ThisAddIn.TypHlas.Dlg) >= 0)
                             {
                                 if (ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSOpen(HDS), ref L0, ThisAddIn.TypHlas.Dlg) >= 0)
@@ -567,19 +567,19 @@ namespace QIOutlookAddIn
                                     else
                                     {
                                         // Reads rows while DSEOF reports 0.
-                                        while ((int)ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSEOF(HDS), ref L0, ThisAddIn.TypHlas.Dlg) == 0)
+                                        while (ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSEOF(HDS), ref L0, ThisAddIn.TypHlas.Dlg) == 0)
                                         {
                                             ItemsCount++;
-                                            P = (int)ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, "ic", FieldValue1, FieldValue1.Capacity), ref L1, ThisAddIn.TypHlas.Dlg);
-                                            P = (int)ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, "u", FieldValue2, FieldValue2.Capacity), ref L2, ThisAddIn.TypHlas.Dlg);
-                                            P = (int)ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgNazevID, FieldValue3, FieldValue3.Capacity), ref L3, ThisAddIn.TypHlas.Dlg);
-                                            P = (int)ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgSidloID, FieldValue4, FieldValue4.Capacity), ref L4, ThisAddIn.TypHlas.Dlg);
-                                            P = (int)ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgUliceID, FieldValue5, FieldValue5.Capacity), ref L5, ThisAddIn.TypHlas.Dlg);
-                                            P = (int)ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPSCID, FieldValue6, FieldValue6.Capacity), ref L6, ThisAddIn.TypHlas.Dlg);
-                                            P = (int)ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgKodID, FieldValue7, FieldValue7.Capacity), ref L7, ThisAddIn.TypHlas.Dlg);
-                                            P = (int)ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPobockaID, FieldValue8, FieldValue8.Capacity), ref L8, ThisAddIn.TypHlas.Dlg);
-                                            P = (int)ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPobockaICID, FieldValue9, FieldValue9.Capacity), ref L9, ThisAddIn.TypHlas.Dlg);
-                                            P = (int)ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPobockaUID, FieldValue10, FieldValue10.Capacity), ref L10, ThisAddIn.TypHlas.Dlg);
+                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, "ic", FieldValue1, FieldValue1.Capacity), ref L1, ThisAddIn.TypHlas.Dlg);
+                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, "u", FieldValue2, FieldValue2.Capacity), ref L2, ThisAddIn.TypHlas.Dlg);
+                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgNazevID, FieldValue3, FieldValue3.Capacity), ref L3, ThisAddIn.TypHlas.Dlg);
+                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgSidloID, FieldValue4, FieldValue4.Capacity), ref L4, ThisAddIn.TypHlas.Dlg);
+                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgUliceID, FieldValue5, FieldValue5.Capacity), ref L5, ThisAddIn.TypHlas.Dlg);
+                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPSCID, FieldValue6, FieldValue6.Capacity), ref L6, ThisAddIn.TypHlas.Dlg);
+                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgKodID, FieldValue7, FieldValue7.Capacity), ref L7, ThisAddIn.TypHlas.Dlg);
+                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPobockaID, FieldValue8, FieldValue8.Capacity), ref L8, ThisAddIn.TypHlas.Dlg);
+                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPobockaICID, FieldValue9, FieldValue9.Capacity), ref L9, ThisAddIn.TypHlas.Dlg);
+                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPobockaUID, FieldValue10, FieldValue10.Capacity), ref L10, ThisAddIn.TypHlas.Dlg);
 
                                             var oOrg = new Org();
                                             oOrg.ID = FieldValue1.ToString(0, L1) + "," + FieldValue2.ToString(0, L2);
@@ -595,7 +595,7 @@ namespace QIOutlookAddIn
                                             }
 
                                             oOrgList.Add(oOrg);
-                                            P = (int)ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSNext(HDS), ref L0, ThisAddIn.TypHlas.Dlg);
+                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSNext(HDS), ref L0, ThisAddIn.TypHlas.Dlg);
                                         }
                                     }
                                 }

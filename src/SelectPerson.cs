@@ -243,7 +243,7 @@ namespace QIOutlookAddIn
                         // -------------------------------
                         if (this.DS == null)
                         {
-                            this.DS = (TEDataSet)ThisAddIn.oPlugin.EConnCls.CreateDS(OsobyDSID);
+                            this.DS = ThisAddIn.oPlugin.EConnCls.CreateDS(OsobyDSID);
                             DS.SetParam("GETALL", "1");
                             DS.SetParam("ACCESSTYPE", AccessType);
                             DS.SetParam("TIMEWHERE", TimeStamp);
@@ -720,7 +720,7 @@ namespace QIOutlookAddIn
                                 {
                                     // At most 500 rows: 500 are loaded, 501 are refused with a
                                     // message.
-                                    if (Convert.ToInt32(EConnectCls.DSRecordCount(this.HDS)) > 500)
+                                    if (EConnectCls.DSRecordCount(this.HDS) > 500)
                                     {
                                         MessageBox.Show(ThisAddIn.oPlugin.rs.GetString("strTooManyRows"), "QI Outlook plugin", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                     }

@@ -106,7 +106,7 @@ namespace QIOutlookAddIn
                 {
                     if (DS == null)
                     {
-                        DS = (TEDataSet)ThisAddIn.oPlugin.EConnCls.CreateDS(SpojeniDSID);
+                        DS = ThisAddIn.oPlugin.EConnCls.CreateDS(SpojeniDSID);
                         DS.SetParam("GETALL", "1");
                         string dsaAccessType = "dsaReadNonVisible";
                         DS.SetParam("ACCESSTYPE", dsaAccessType);
@@ -204,20 +204,20 @@ namespace QIOutlookAddIn
                 if (RecordCount == 1)
                 {
                     sPersonID = DS.GetFieldValue(SpojeniOsobaICID) + "," + DS.GetFieldValue(SpojeniOsobaUID);
-                    sPersonName = QIStrings.IsNull((string)DS.GetFieldValue(SpojeniOsobaJmenoID));
-                    sTypSubj = QIStrings.IsNull((string)DS.GetFieldValue(SpojeniTypSubjID));
+                    sPersonName = QIStrings.IsNull(DS.GetFieldValue(SpojeniOsobaJmenoID));
+                    sTypSubj = QIStrings.IsNull(DS.GetFieldValue(SpojeniTypSubjID));
                     // When the SpojeniPobockaICID column is not null, its ID and name are used in
                     // place of the SpojeniOrg* ones. The handle path reads only the SpojeniOrg*
                     // columns.
                     if (DS.GetFieldValue(SpojeniPobockaICID) != null)
                     {
                         sOrgID = DS.GetFieldValue(SpojeniPobockaICID) + "," + DS.GetFieldValue(SpojeniPobockaUID);
-                        sOrgName = QIStrings.IsNull((string)DS.GetFieldValue(SpojeniPobockaNazevID));
+                        sOrgName = QIStrings.IsNull(DS.GetFieldValue(SpojeniPobockaNazevID));
                     }
                     else
                     {
                         sOrgID = DS.GetFieldValue(SpojeniOrgICID) + "," + DS.GetFieldValue(SpojeniOrgUID);
-                        sOrgName = QIStrings.IsNull((string)DS.GetFieldValue(SpojeniOrgNazevID));
+                        sOrgName = QIStrings.IsNull(DS.GetFieldValue(SpojeniOrgNazevID));
                     }
                 }
             }
@@ -336,7 +336,7 @@ namespace QIOutlookAddIn
                 foreach (MailItem oMailItem in items)
                 {
                     Microsoft.Office.Interop.Outlook.PropertyAccessor Props = oMailItem.PropertyAccessor;
-                    sSenderEmailAddress = (string)Props.BinaryToString(Props.GetProperty(PR_SENT_REPRESENTING_ENTRYID1));
+                    sSenderEmailAddress = Props.BinaryToString(Props.GetProperty(PR_SENT_REPRESENTING_ENTRYID1));
                     Microsoft.Office.Interop.Outlook.AddressEntry addrEntry = oMailItem.Session.GetAddressEntryFromID(sSenderEmailAddress);
                     ExchangeUser exchUser = addrEntry.GetExchangeUser();
                     sRecipient = oMailItem.To;
@@ -582,7 +582,7 @@ namespace QIOutlookAddIn
 
             #region recipients
 
-            recipients = (Microsoft.Office.Interop.Outlook.Recipients)oMailItem.Recipients;
+            recipients = oMailItem.Recipients;
             if (recipients != null)
             {
                 string strRecipEMail;
@@ -635,7 +635,7 @@ namespace QIOutlookAddIn
                     {
                         try
                         {
-                            strSenderEmailAddress1 = ThisAddIn.oPlugin.GetAddressEntryEmailAddress(((Recipient)recipients[i]).AddressEntry);
+                            strSenderEmailAddress1 = ThisAddIn.oPlugin.GetAddressEntryEmailAddress(recipients[i].AddressEntry);
                         }
                         catch (Exception err)
                         {
@@ -870,8 +870,8 @@ namespace QIOutlookAddIn
                     Parameters["AdrOdpoved"] = GetReplyAddress(oMailItem);
                     Parameters["DatOdes"] = oMailItem.SentOn.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                     Parameters["DatVytv"] = DatVytv.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
-                    Parameters["DruhKom"] = SentMail.ToString();
-                    Parameters["FormatTextu"] = FormatTextu.ToString();
+                    Parameters["DruhKom"] = SentMail;
+                    Parameters["FormatTextu"] = FormatTextu;
                     if (FormatTextu == "1")
                     {
                         Parameters["HTMLText"] = oMailItem.HTMLBody;
@@ -1026,7 +1026,7 @@ namespace QIOutlookAddIn
                                 Microsoft.Office.Interop.Outlook.UserProperty oUserProperty = null;
                                 try
                                 {
-                                    oUserProperties = (Microsoft.Office.Interop.Outlook.UserProperties)oMailItem.UserProperties;
+                                    oUserProperties = oMailItem.UserProperties;
                                     ThisAddIn.oPlugin.AddStringToLog(string.Format("SendThisEmailToQI - oUserProperties.Add, subject: {0}", oMailItem.Subject) + (!oMailItem.Saved ? " (zpráva není uložena)" : ""), true);
                                     oUserProperty = oUserProperties.Add("EmailIsInQI", Microsoft.Office.Interop.Outlook.OlUserPropertyType.olYesNo);
                                     if (oUserProperty != null)
@@ -1366,7 +1366,7 @@ namespace QIOutlookAddIn
 
         private void comboBoxEmailType_SelectedIndexChanged(object sender, EventArgs e)
         {
-            oEmailType = (ThisAddIn.EmailType)(comboBoxEmailType.SelectedIndex == 0 ? (int)ThisAddIn.EmailType.Received : (int)ThisAddIn.EmailType.Sent);
+            oEmailType = comboBoxEmailType.SelectedIndex == 0 ? ThisAddIn.EmailType.Received : ThisAddIn.EmailType.Sent;
             if (comboBoxEmailType.Focused) // to mitigate repeating the event fired by the code assignment - in other situations when the user changed the value via focused control 
             {
                 if (!this.EmailTypeChanging)

@@ -40,7 +40,7 @@ namespace QIOutlookAddIn.Tests
                 f => PickAction(f, "Školení"),
                 f =>
                 {
-                    CheckedListBox list = (CheckedListBox)f.Controls.OfType<CheckedListBox>().Single();
+                    CheckedListBox list = f.Controls.OfType<CheckedListBox>().Single();
                     Assert.Equal(2, list.Items.Count);
                     list.SetItemChecked(1, false);
                     foreach (Button b in new[] { (Button)f.AcceptButton, (Button)f.CancelButton })

@@ -314,7 +314,7 @@ namespace EConnectProxy
             {
                 long ic = Count("SELECT IFNULL(MAX(ic), 0) + 1 FROM \"_emails\"");
                 var values = new List<object> { ic };
-                values.AddRange(EmailKeys.Select(k => p.ContainsKey(k) ? (object)p[k] : null));
+                values.AddRange(EmailKeys.Select(k => p.ContainsKey(k) ? p[k] : null));
                 Exec("INSERT INTO \"_emails\" (ic, u, " + string.Join(", ", EmailKeys) + ") VALUES (@p0, 10, "
                     + string.Join(", ", EmailKeys.Select((k, i) => "@p" + (i + 1))) + ")", values.ToArray());
                 AddAttachments(ic, Get(p, "Prilohy"), false);
