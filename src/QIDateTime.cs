@@ -56,15 +56,6 @@ namespace QIOutlookAddIn
             // epoch as the result.
             if (System.IO.File.Exists(assembly.Location))
             {
-                var headerStruct = new IMAGE_FILE_HEADER();
-                headerStruct.Machine = 0;
-                headerStruct.NumberOfSections = 0;
-                headerStruct.TimeDateStamp = 0;
-                headerStruct.PointerToSymbolTable = 0;
-                headerStruct.NumberOfSymbols = 0;
-                headerStruct.SizeOfOptionalHeader = 0;
-                headerStruct.Characteristics = 0;
-
                 var buffer = new byte[Math.Max(Marshal.SizeOf(typeof(IMAGE_FILE_HEADER)), 4)];
                 using (var fileStream = new System.IO.FileStream(assembly.Location, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {

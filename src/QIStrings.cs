@@ -90,7 +90,7 @@ namespace QIOutlookAddIn
         /// </summary>
         public static string WhereEscapeChar(string S)
         {
-            return S.Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_"); ;
+            return S.Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_");
         }
 
         public static string DoubleApostrophe(string S)

@@ -208,7 +208,7 @@ namespace QIOutlookAddIn
                     ThisAddIn.oPlugin.SetSynchronize(ref oState, out bUpdateRibbon, true, oSel, null, false, true);
                     ThisAddIn.oPlugin.Release(oSel, 0, false);
                     oSel = null;
-                    bPressed = (oState == MsoButtonState.msoButtonDown ? true : false);
+                    bPressed = (oState == MsoButtonState.msoButtonDown);
                 }
             }
             return bPressed;

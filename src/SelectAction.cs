@@ -336,8 +336,8 @@ namespace QIOutlookAddIn
 
 			lvActionList.EndUpdate();
 			labelItemsCount.Text = lvActionList.Items.Count.ToString();
-			labelItemsCount.Visible = lvActionList.Items.Count > 0 ? true : false;
-			labItemsCount.Visible = lvActionList.Items.Count > 0 ? true : false;
+			labelItemsCount.Visible = lvActionList.Items.Count > 0;
+			labItemsCount.Visible = lvActionList.Items.Count > 0;
 		}
 
 		private int CompareAction(Action a, Action b)
@@ -837,8 +837,7 @@ namespace QIOutlookAddIn
 			{
                 if (e.IsSelected && e.ItemIndex >= 0 && e.ItemIndex <= oActionList.Count - 1)
                 {
-                    string pid = oActionList[e.ItemIndex].ID;
-                    string MacroInput = pid;
+                    string MacroInput = oActionList[e.ItemIndex].ID;
                     string MacroOutput = "";
                     int RCRet = -1;
                     if (ThisAddIn.oPlugin.MacroGetPopisAkceExists)

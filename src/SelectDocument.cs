@@ -548,10 +548,9 @@ namespace QIOutlookAddIn
               }
               // The data set is opened only when setting the filter did not report a negative
               // status.
-              int status0 = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "FILTER", strLocalFilter, strLocalFilter.Length), ref rc);
-              // Test of a number of records
-              if (status0 >= 0)
+              if (ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "FILTER", strLocalFilter, strLocalFilter.Length), ref rc) >= 0)
               {
+                // Test of a number of records
                 bool bOKRecCount = ThisAddIn.oPlugin.TestRecCount(DS, DokladyDSID, strLocalFilter, HDS);
                 if (!(bOKRecCount))
                 {
@@ -559,8 +558,7 @@ namespace QIOutlookAddIn
                 }
                 else
                 {
-                  int status1 = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSOpen(HDS), ref rc);
-                  if (status1 >= 0)
+                  if (ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSOpen(HDS), ref rc) >= 0)
                   {
                     // The loop runs until DSEOF reports a non-zero value.
                     while (ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSEOF(HDS), ref rc) == 0)
@@ -585,10 +583,10 @@ namespace QIOutlookAddIn
                         ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, DokladyTypDokladuID, TypDokladuItem, TypDokladuItem.Capacity), ref TypDokladuItemLen);
                         oDocument = new Document();
                         oDocument.ID = string.Format("{0},{1}", icItem.ToString(0, icItemLen), uItem.ToString(0, uItemLen));
-                        oDocument.EvCisDokl = EvCisDoklItem.ToString(0, EvCisDoklItemLen); ;
-                        oDocument.DatVytvoreni = new QIDateTime(DatVytvorItem.ToString(0, DatVytvorItemLen)); ;
-                        oDocument.Vytvoril = VytvorilItem.ToString(0, VytvorilItemLen); ;
-                        oDocument.ObchPartner = ObchPartnerItem.ToString(0, ObchPartnerItemLen); ;
+                        oDocument.EvCisDokl = EvCisDoklItem.ToString(0, EvCisDoklItemLen);
+                        oDocument.DatVytvoreni = new QIDateTime(DatVytvorItem.ToString(0, DatVytvorItemLen));
+                        oDocument.Vytvoril = VytvorilItem.ToString(0, VytvorilItemLen);
+                        oDocument.ObchPartner = ObchPartnerItem.ToString(0, ObchPartnerItemLen);
                         oDocument.CiziIdentDokl = CiziIdentDoklItem.ToString(0, CiziIdentDoklItemLen);
                         oDocument.TypDokladu = podporovanyTyp;
 

@@ -347,7 +347,7 @@ namespace QIOutlookAddIn
                 // The filter box is public, so a caller may prefill it; in that case the search
                 // runs at once.
                 if (textBoxFilterValue.Text.Length > 0) btnLoadQI.PerformClick();
-            }; 
+            }
             this.ActiveControl = this.textBoxFilterValue;
         }
 

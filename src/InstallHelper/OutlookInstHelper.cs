@@ -564,8 +564,7 @@ namespace InstallHelper
 
                                             while (reader.Read())
                                             {
-                                                XmlNodeType nType = reader.NodeType;
-                                                switch (nType)
+                                                switch (reader.NodeType)
                                                 {
                                                     case XmlNodeType.Element:
                                                         // Text nodes are attributed to the most recent
@@ -594,7 +593,6 @@ namespace InstallHelper
                                                         }
                                                         break;
                                                     case XmlNodeType.Text:
-                                                        string TextValue = reader.Value;
                                                         switch (name)
                                                         {
                                                             case "vstov4:friendlyName":
