@@ -191,7 +191,7 @@ namespace QIOutlookAddIn
             string sParam, sPersonID = "", sOrgID = "", sTypSubj = "", sPersonName = "", sOrgName = "";
             // Apostrophes in the address are doubled so that it stays inside the quoted literal of
             // the filter.
-            sParam = "((\"ic_b\" = 8469) and (\"u_b\" = 10)) and (\"26567379,10\" = '" + QIStrings.DoubleApostrophe(Email) + "')";
+            sParam = "((\"ic_b\" = 8469) and (\"u_b\" = 10)) and (\"" + SpojeniEmailID + "\" = '" + QIStrings.DoubleApostrophe(Email) + "')";
             if (ThisAddIn.oPlugin.bComDll)
             {
                 // FILTER is set while the dataset is closed and only takes effect on the Open that
@@ -1165,7 +1165,7 @@ namespace QIOutlookAddIn
         private void textBoxPerson_KeyDown(object sender, KeyEventArgs e)
         {
             // F4 with no modifier, or Ctrl+Enter, opens the picker.
-            if (((int)e.Modifiers == 0 && e.KeyCode == Keys.F4) || (e.Modifiers == Keys.Control && e.KeyCode == Keys.Return))
+            if ((e.Modifiers == Keys.None && e.KeyCode == Keys.F4) || (e.Modifiers == Keys.Control && e.KeyCode == Keys.Return))
                 btnSelectPerson.PerformClick();
         }
 
@@ -1195,7 +1195,7 @@ namespace QIOutlookAddIn
 
         private void textBoxOrg_KeyDown(object sender, KeyEventArgs e)
         {
-            if (((int)e.Modifiers == 0 && e.KeyCode == Keys.F4) || (e.Modifiers == Keys.Control && e.KeyCode == Keys.Return))
+            if ((e.Modifiers == Keys.None && e.KeyCode == Keys.F4) || (e.Modifiers == Keys.Control && e.KeyCode == Keys.Return))
                 btnSelectOrg.PerformClick();
         }
 
@@ -1224,7 +1224,7 @@ namespace QIOutlookAddIn
 
         private void textBoxAction_KeyDown(object sender, KeyEventArgs e)
         {
-            if (((int)e.Modifiers == 0 && e.KeyCode == Keys.F4) || (e.Modifiers == Keys.Control && e.KeyCode == Keys.Return))
+            if ((e.Modifiers == Keys.None && e.KeyCode == Keys.F4) || (e.Modifiers == Keys.Control && e.KeyCode == Keys.Return))
                 btnSelectAction.PerformClick();
         }
 
@@ -1248,7 +1248,7 @@ namespace QIOutlookAddIn
 
         private void textBoxDocument_KeyDown(object sender, KeyEventArgs e)
         {
-            if (((int)e.Modifiers == 0 && e.KeyCode == Keys.F4) || (e.Modifiers == Keys.Control && e.KeyCode == Keys.Return))
+            if ((e.Modifiers == Keys.None && e.KeyCode == Keys.F4) || (e.Modifiers == Keys.Control && e.KeyCode == Keys.Return))
                 btnSelectDocument.PerformClick();
         }
 

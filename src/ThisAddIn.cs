@@ -55,7 +55,7 @@ namespace QIOutlookAddIn
                 oPlugin.AddStringToLog("Exception: " + msg + Environment.NewLine + ex.ToString(), false);
             if (!bOnlyLog)
             {
-                using (PluginMessageBox box = new PluginMessageBox(msg, "QI Outlook plugin", ex.ToString()))
+                using (PluginMessageBox box = new PluginMessageBox(msg, QIPlugin.PluginTitle, ex.ToString()))
                     box.ShowDialog();
             }
         }

@@ -58,7 +58,7 @@ namespace QIOutlookAddIn.Tests
             Assert.Equal("nabidka.txt", attachment["filename"]);
             Assert.Equal((byte[])mail.Attachments[1].PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x37010102"), (byte[])attachment["content"]);
             Assert.Equal(true, mail.UserProperties.Find(QIPlugin.EmailIsInQIProp).Value);
-            Assert.Contains("EmailIsInQI", File.ReadAllText(Path.Combine(Dir, "store.xml")));
+            Assert.Contains(QIPlugin.EmailIsInQIProp, File.ReadAllText(Path.Combine(Dir, "store.xml")));
         }
 
         [Fact]

@@ -64,7 +64,7 @@ namespace Microsoft.Office.Interop.Outlook
                     foreach (XElement r in i.Elements("recipient"))
                     {
                         Recipient rc = NameSpace.CreateRecipient((string)r.Attribute("address"), (string)r.Attribute("name"));
-                        rc.Type = (int?)r.Attribute("type") ?? 1;
+                        rc.Type = (int?)r.Attribute("type") ?? (int)OlMailRecipientType.olTo;
                         ((bool?)r.Attribute("reply") == true ? m.ReplyRecipients : m.Recipients).List.Add(rc);
                     }
                     foreach (XElement a in i.Elements("attachment"))
