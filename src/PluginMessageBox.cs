@@ -11,8 +11,8 @@ namespace QIOutlookAddIn
     public class PluginMessageBox : Form
     {
         private PluginMsgBoxButtons fMsgBoxButtons;
-        private int offset;
-        private int offset2;
+        private int nonClientHeight;
+        private int detailBottomGap;
         private IContainer components;
         private TextBox textBoxMessage;
         private Button btnOK;
@@ -29,9 +29,9 @@ namespace QIOutlookAddIn
 
             // Non-client height (title bar and borders), used to turn the client layout back into
             // a form height.
-            offset = Height - ClientSize.Height;
+            nonClientHeight = Height - ClientSize.Height;
             // Gap below the details box, kept constant when the details pane is resized.
-            offset2 = Height - (textBoxDetailMsg.Top + textBoxDetailMsg.Height);
+            detailBottomGap = Height - (textBoxDetailMsg.Top + textBoxDetailMsg.Height);
 
             fMsgBoxButtons = msgBoxButtons;
             this.mainMessageText = mainMessage;
@@ -87,7 +87,7 @@ namespace QIOutlookAddIn
             btnDetail.Top = yPos;
             // Minimum and maximum height are made equal, so the collapsed box can only be resized
             // horizontally.
-            this.MinimumSize = new Size(MinimumSize.Width, btnOK.Top + btnOK.Height + btnOK.Margin.Vertical * 2 + offset);
+            this.MinimumSize = new Size(MinimumSize.Width, btnOK.Top + btnOK.Height + btnOK.Margin.Vertical * 2 + nonClientHeight);
             Height = MinimumSize.Height;
             MaximumSize = new Size(Screen.PrimaryScreen.Bounds.Width, Height);
             textBoxDetailMsg.Top = btnOK.Top + btnOK.Height + 14;
@@ -109,14 +109,14 @@ namespace QIOutlookAddIn
                 MaximizeBox = true;
                 MaximumSize = new Size(0, 0);
                 // Expanding gives the details box a height of 118 pixels, since Height minus its
-                // Top minus offset2 leaves exactly that.
-                Height = textBoxDetailMsg.Top + 118 + offset2;
-                textBoxDetailMsg.Height = Height - textBoxDetailMsg.Top - offset2;
+                // Top minus detailBottomGap leaves exactly that.
+                Height = textBoxDetailMsg.Top + 118 + detailBottomGap;
+                textBoxDetailMsg.Height = Height - textBoxDetailMsg.Top - detailBottomGap;
             }
             else
             {
                 // Same height formula as in the Shown handler, restoring the collapsed view.
-                Height = btnOK.Top + btnOK.Height + btnOK.Margin.Vertical * 2 + offset;
+                Height = btnOK.Top + btnOK.Height + btnOK.Margin.Vertical * 2 + nonClientHeight;
                 MaximumSize = new Size(Screen.PrimaryScreen.Bounds.Width, Height);
                 MaximizeBox = false;
             }

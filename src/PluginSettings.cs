@@ -472,7 +472,7 @@ namespace QIOutlookAddIn
         /// This handles btnHelp. The indexes follow the tab order: connection, timer, sync folders,
         /// options, about.
         /// </summary>
-        private void btnTest_Click(object sender, EventArgs e)
+        private void btnHelp_Click(object sender, EventArgs e)
         {
             String s = ThisAddIn.oPlugin.rs.GetString("strHelp");
 

@@ -296,17 +296,17 @@ namespace QIOutlookAddIn
 				lvActionList.Items[lvActionList.Items.Count - 1].SubItems.Add(oActionList[i].Subjekt);
 			}
 
-			string TmpDir = "";
+			string SortDirSymbol = "";
 			switch (SortDir)
 			{
 				case ("desc"):
-					TmpDir = "▼";
+					SortDirSymbol = "▼";
 					break;
 				case (""):
-					TmpDir = "";
+					SortDirSymbol = "";
 					break;
 				default:
-					TmpDir = "▲";
+					SortDirSymbol = "▲";
 					break;
 			}
 			// Every header loses its two-character " ▲" or " ▼" suffix, and only the sorted column
@@ -318,7 +318,7 @@ namespace QIOutlookAddIn
 				{
 					lvActionList.Columns[i].Text = lvActionList.Columns[i].Text.Substring(0, lvActionList.Columns[i].Text.Length - 2);
 				}
-				if (TmpDir != "")
+				if (SortDirSymbol != "")
 				{
 					if ((i == 0 && SortBy == AkceNazevID) ||
 						(i == 1 && SortBy == AkceStavID) ||
@@ -329,7 +329,7 @@ namespace QIOutlookAddIn
 						(i == 6 && SortBy == AkceKodID) ||
 						(i == 7 && SortBy == AkceSubjektID))
 					{
-						lvActionList.Columns[i].Text += " " + TmpDir;
+						lvActionList.Columns[i].Text += " " + SortDirSymbol;
 					}
 				}
 			}

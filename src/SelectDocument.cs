@@ -488,7 +488,7 @@ namespace QIOutlookAddIn
             Document oDocument;
 
             int Provede = 0;
-            string podporovanyTyp = "";
+            string typDokladu = "";
 
             if (ThisAddIn.oPlugin.bComDll)
             {
@@ -508,7 +508,7 @@ namespace QIOutlookAddIn
                 while (!DS.EOF())
                 {
                   Provede = Convert.ToInt32(QIStrings.IsNullNum(DS.GetFieldValue(DokladyPodporovanyTypID)));
-                  podporovanyTyp = QIStrings.IsNull(DS.GetFieldValue(DokladyTypDokladuID));
+                  typDokladu = QIStrings.IsNull(DS.GetFieldValue(DokladyTypDokladuID));
                   // Only rows whose supported-type field equals 1 are listed, and ItemsCount
                   // counts just those.
                   if (Provede == 1)
@@ -532,7 +532,7 @@ namespace QIOutlookAddIn
                     oDocument.Vytvoril = this.DokladyVytvoril_isEnabled ? DS.GetFieldValue(DokladyVytvorilID) : "";
                     oDocument.ObchPartner = this.DokladySubjekt_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(DokladySubjektID)) : "";
                     oDocument.CiziIdentDokl = this.DokladyCiziKod_isEnabled ? QIStrings.IsNull(DS.GetFieldValue(DokladyCiziKodID)) : "";
-                    oDocument.TypDokladu = podporovanyTyp;
+                    oDocument.TypDokladu = typDokladu;
 
                     oDocumentList.Add(oDocument);
                   }
@@ -568,7 +568,7 @@ namespace QIOutlookAddIn
                       ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, DokladyPodporovanyTypID, PodporovanyTyp, PodporovanyTyp.Capacity), ref PodporovanyTypItemLen);
                       ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, DokladyTypDokladuID, TypDokladuItem, TypDokladuItem.Capacity), ref TypDokladuItemLen);
                       Provede = Convert.ToInt32(QIStrings.IsNullNum(PodporovanyTyp.ToString(0, PodporovanyTypItemLen)));
-                      podporovanyTyp = TypDokladuItem.ToString(0, TypDokladuItemLen);
+                      typDokladu = TypDokladuItem.ToString(0, TypDokladuItemLen);
 
                       if (Provede == 1)
                       {
@@ -588,7 +588,7 @@ namespace QIOutlookAddIn
                         oDocument.Vytvoril = VytvorilItem.ToString(0, VytvorilItemLen);
                         oDocument.ObchPartner = ObchPartnerItem.ToString(0, ObchPartnerItemLen);
                         oDocument.CiziIdentDokl = CiziIdentDoklItem.ToString(0, CiziIdentDoklItemLen);
-                        oDocument.TypDokladu = podporovanyTyp;
+                        oDocument.TypDokladu = typDokladu;
 
                         oDocumentList.Add(oDocument);
                       }

@@ -76,7 +76,7 @@ namespace QIOutlookAddIn
 
                 List<Outlook.MAPIFolder> oFullFolders = new List<Outlook.MAPIFolder>();
                 Outlook.MAPIFolder oChildFolder;
-                TreeNode tvNodeToType = null;
+                TreeNode tvNodeToSelect = null;
 
                 // iterate over every profile in Outlook
                 for (int i = 1; i <= mapiNamespace.Folders.Count; i++)
@@ -109,7 +109,7 @@ namespace QIOutlookAddIn
                             {
                                 // select this node
                                 newSubNode.NodeFont = new Font(treeViewCalendars.Font, FontStyle.Bold);
-                                tvNodeToType = newSubNode;
+                                tvNodeToSelect = newSubNode;
                             }
 
                             // Only folder nodes carry an EntryID in Tag. Store nodes keep a null
@@ -132,7 +132,7 @@ namespace QIOutlookAddIn
                                     // mark this node and select it, so Enter and double-click keep
                                     // the saved subfolder
                                     newSubSubNode.NodeFont = new Font(treeViewCalendars.Font, FontStyle.Bold);
-                                    tvNodeToType = newSubSubNode;
+                                    tvNodeToSelect = newSubSubNode;
                                 }
 
                                 newSubSubNode.Tag = oChildFolder.Folders[k].EntryID;
@@ -155,7 +155,7 @@ namespace QIOutlookAddIn
 
                 treeViewCalendars.ExpandAll();
                 // This is null when nothing matched, which leaves no node selected.
-                treeViewCalendars.SelectedNode = tvNodeToType;
+                treeViewCalendars.SelectedNode = tvNodeToSelect;
             }
             catch (Exception ex)
             {

@@ -190,15 +190,15 @@ namespace QIOutlookAddIn
                     }
                     else
                     {
-                        int P = 1;
-                        HDS = ThisAddIn.oPlugin.CheckQIError(EConnectCls.CreateDS(OrgDSID), ref P, ThisAddIn.TypHlas.Dlg);
+                        int Res = 1;
+                        HDS = ThisAddIn.oPlugin.CheckQIError(EConnectCls.CreateDS(OrgDSID), ref Res, ThisAddIn.TypHlas.Dlg);
                         // The length argument matches the value: 1 for the one-character values,
                         // Length for the others.
-                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "GETALL", "1", 1), ref P, ThisAddIn.TypHlas.Dlg);
-                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "NOMACROS", "0", 1), ref P, ThisAddIn.TypHlas.Dlg);
-                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "ACCESSTYPE", AccessType, AccessType.Length), ref P, ThisAddIn.TypHlas.Dlg);
-                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "TIMEWHERE", TimeWhere, TimeWhere.Length), ref P, ThisAddIn.TypHlas.Dlg);
-                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "CHECKRIGHTS", "1", 1), ref P, ThisAddIn.TypHlas.Dlg);
+                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "GETALL", "1", 1), ref Res, ThisAddIn.TypHlas.Dlg);
+                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "NOMACROS", "0", 1), ref Res, ThisAddIn.TypHlas.Dlg);
+                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "ACCESSTYPE", AccessType, AccessType.Length), ref Res, ThisAddIn.TypHlas.Dlg);
+                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "TIMEWHERE", TimeWhere, TimeWhere.Length), ref Res, ThisAddIn.TypHlas.Dlg);
+                        ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "CHECKRIGHTS", "1", 1), ref Res, ThisAddIn.TypHlas.Dlg);
                         OpenDR_Ok = (long)HDS > 0;
                     }
                 }
@@ -212,7 +212,7 @@ namespace QIOutlookAddIn
         /// </summary>
         private void CloseDR()
         {
-            int P = 1;
+            int Res = 1;
             if (ThisAddIn.oPlugin.bComDll)
             {
                 if ((DS != null))
@@ -224,8 +224,8 @@ namespace QIOutlookAddIn
             }
             else if ((long)HDS > 0)
             {
-                ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSClose(HDS), ref P, ThisAddIn.TypHlas.Dlg);
-                ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSDestroy(HDS), ref P, ThisAddIn.TypHlas.Dlg);
+                ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSClose(HDS), ref Res, ThisAddIn.TypHlas.Dlg);
+                ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSDestroy(HDS), ref Res, ThisAddIn.TypHlas.Dlg);
                 HDS = System.IntPtr.Zero;
             }
             ThisAddIn.oPlugin.DisconnectQI(false, false, false);
@@ -454,27 +454,26 @@ namespace QIOutlookAddIn
         {
             string OrgFilter = "";
             string Params, OrgEmail;
-            int P;
             if (!ThisAddIn.oPlugin.QIConnected)
                 MessageBox.Show(ThisAddIn.oPlugin.rs.GetString("strQINotConnected"), "QI Outlook plugin", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             else
             {
-                // Each Ln is passed by ref and receives the length of the text written into the
-                // matching buffer. ToString(0, Ln) cuts the value to that length. L0 serves the
-                // non-field calls.
-                int L0 = 1, L1 = 1, L2 = 1, L3 = 1, L4 = 1, L5 = 1, L6 = 1, L7 = 1, L8 = 1, L9 = 1, L10 = 1;
+                // Each ...Len is passed by ref and receives the length of the text written into the
+                // matching buffer. ToString(0, ...Len) cuts the value to that length. Res serves
+                // the non-field calls.
+                int Res = 1, ICLen = 1, ULen = 1, NazevLen = 1, SidloLen = 1, UliceLen = 1, PSCLen = 1, KodLen = 1, PobockaLen = 1, PobockaICLen = 1, PobockaULen = 1;
                 // Each buffer's Capacity is passed as the maximum length: 20 for the ic/u parts,
                 // 200 for the other fields.
-                System.Text.StringBuilder FieldValue1 = new StringBuilder(20);
-                System.Text.StringBuilder FieldValue2 = new StringBuilder(20);
-                System.Text.StringBuilder FieldValue3 = new StringBuilder(200);
-                System.Text.StringBuilder FieldValue4 = new StringBuilder(200);
-                System.Text.StringBuilder FieldValue5 = new StringBuilder(200);
-                System.Text.StringBuilder FieldValue6 = new StringBuilder(200);
-                System.Text.StringBuilder FieldValue7 = new StringBuilder(200);
-                System.Text.StringBuilder FieldValue8 = new StringBuilder(200);
-                System.Text.StringBuilder FieldValue9 = new StringBuilder(200);
-                System.Text.StringBuilder FieldValue10 = new StringBuilder(200);
+                System.Text.StringBuilder FieldValueIC = new StringBuilder(20);
+                System.Text.StringBuilder FieldValueU = new StringBuilder(20);
+                System.Text.StringBuilder FieldValueNazev = new StringBuilder(200);
+                System.Text.StringBuilder FieldValueSidlo = new StringBuilder(200);
+                System.Text.StringBuilder FieldValueUlice = new StringBuilder(200);
+                System.Text.StringBuilder FieldValuePSC = new StringBuilder(200);
+                System.Text.StringBuilder FieldValueKod = new StringBuilder(200);
+                System.Text.StringBuilder FieldValuePobocka = new StringBuilder(200);
+                System.Text.StringBuilder FieldValuePobockaIC = new StringBuilder(200);
+                System.Text.StringBuilder FieldValuePobockaU = new StringBuilder(200);
                 try
                 {
                     // The membership flag line is always sent, with 0 when the filter is off.
@@ -554,11 +553,11 @@ namespace QIOutlookAddIn
                         {
                             // An open handle is closed first so the new PARAMS and FILTER apply on
                             // DSOpen.
-                            if (EConnectCls.DSActive(HDS) == 1) { P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSClose(HDS), ref L0, ThisAddIn.TypHlas.Dlg); }
-                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "PARAMS", Params, Params.Length), ref L0, ThisAddIn.TypHlas.Dlg);
-                            if (ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "FILTER", OrgFilter, OrgFilter.Length), ref L0, ThisAddIn.TypHlas.Dlg) >= 0)
+                            if (EConnectCls.DSActive(HDS) == 1) { ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSClose(HDS), ref Res, ThisAddIn.TypHlas.Dlg); }
+                            ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "PARAMS", Params, Params.Length), ref Res, ThisAddIn.TypHlas.Dlg);
+                            if (ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSSetParam(HDS, "FILTER", OrgFilter, OrgFilter.Length), ref Res, ThisAddIn.TypHlas.Dlg) >= 0)
                             {
-                                if (ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSOpen(HDS), ref L0, ThisAddIn.TypHlas.Dlg) >= 0)
+                                if (ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSOpen(HDS), ref Res, ThisAddIn.TypHlas.Dlg) >= 0)
                                 {
                                     int Count = EConnectCls.DSRecordCount(HDS);
                                     // Above 500 rows nothing is read. oOrgList was already cleared
@@ -567,35 +566,35 @@ namespace QIOutlookAddIn
                                     else
                                     {
                                         // Reads rows while DSEOF reports 0.
-                                        while (ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSEOF(HDS), ref L0, ThisAddIn.TypHlas.Dlg) == 0)
+                                        while (ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSEOF(HDS), ref Res, ThisAddIn.TypHlas.Dlg) == 0)
                                         {
                                             ItemsCount++;
-                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, "ic", FieldValue1, FieldValue1.Capacity), ref L1, ThisAddIn.TypHlas.Dlg);
-                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, "u", FieldValue2, FieldValue2.Capacity), ref L2, ThisAddIn.TypHlas.Dlg);
-                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgNazevID, FieldValue3, FieldValue3.Capacity), ref L3, ThisAddIn.TypHlas.Dlg);
-                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgSidloID, FieldValue4, FieldValue4.Capacity), ref L4, ThisAddIn.TypHlas.Dlg);
-                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgUliceID, FieldValue5, FieldValue5.Capacity), ref L5, ThisAddIn.TypHlas.Dlg);
-                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPSCID, FieldValue6, FieldValue6.Capacity), ref L6, ThisAddIn.TypHlas.Dlg);
-                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgKodID, FieldValue7, FieldValue7.Capacity), ref L7, ThisAddIn.TypHlas.Dlg);
-                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPobockaID, FieldValue8, FieldValue8.Capacity), ref L8, ThisAddIn.TypHlas.Dlg);
-                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPobockaICID, FieldValue9, FieldValue9.Capacity), ref L9, ThisAddIn.TypHlas.Dlg);
-                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPobockaUID, FieldValue10, FieldValue10.Capacity), ref L10, ThisAddIn.TypHlas.Dlg);
+                                            ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, "ic", FieldValueIC, FieldValueIC.Capacity), ref ICLen, ThisAddIn.TypHlas.Dlg);
+                                            ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, "u", FieldValueU, FieldValueU.Capacity), ref ULen, ThisAddIn.TypHlas.Dlg);
+                                            ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgNazevID, FieldValueNazev, FieldValueNazev.Capacity), ref NazevLen, ThisAddIn.TypHlas.Dlg);
+                                            ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgSidloID, FieldValueSidlo, FieldValueSidlo.Capacity), ref SidloLen, ThisAddIn.TypHlas.Dlg);
+                                            ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgUliceID, FieldValueUlice, FieldValueUlice.Capacity), ref UliceLen, ThisAddIn.TypHlas.Dlg);
+                                            ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPSCID, FieldValuePSC, FieldValuePSC.Capacity), ref PSCLen, ThisAddIn.TypHlas.Dlg);
+                                            ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgKodID, FieldValueKod, FieldValueKod.Capacity), ref KodLen, ThisAddIn.TypHlas.Dlg);
+                                            ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPobockaID, FieldValuePobocka, FieldValuePobocka.Capacity), ref PobockaLen, ThisAddIn.TypHlas.Dlg);
+                                            ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPobockaICID, FieldValuePobockaIC, FieldValuePobockaIC.Capacity), ref PobockaICLen, ThisAddIn.TypHlas.Dlg);
+                                            ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSGetFieldValue(HDS, OrgPobockaUID, FieldValuePobockaU, FieldValuePobockaU.Capacity), ref PobockaULen, ThisAddIn.TypHlas.Dlg);
 
                                             var oOrg = new Org();
-                                            oOrg.ID = FieldValue1.ToString(0, L1) + "," + FieldValue2.ToString(0, L2);
-                                            oOrg.Nazev = FieldValue3.ToString(0, L3);
-                                            oOrg.Sidlo = FieldValue4.ToString(0, L4);
-                                            oOrg.Ulice = FieldValue5.ToString(0, L5);
-                                            oOrg.PSC = FieldValue6.ToString(0, L6);
-                                            oOrg.Kod = FieldValue7.ToString(0, L7);
-                                            oOrg.Pobocka = FieldValue8.ToString(0, L8);
+                                            oOrg.ID = FieldValueIC.ToString(0, ICLen) + "," + FieldValueU.ToString(0, ULen);
+                                            oOrg.Nazev = FieldValueNazev.ToString(0, NazevLen);
+                                            oOrg.Sidlo = FieldValueSidlo.ToString(0, SidloLen);
+                                            oOrg.Ulice = FieldValueUlice.ToString(0, UliceLen);
+                                            oOrg.PSC = FieldValuePSC.ToString(0, PSCLen);
+                                            oOrg.Kod = FieldValueKod.ToString(0, KodLen);
+                                            oOrg.Pobocka = FieldValuePobocka.ToString(0, PobockaLen);
                                             if (oOrg.Pobocka != "")
                                             {
-                                                oOrg.PobockaID = FieldValue9.ToString(0, L9) + "," + FieldValue10.ToString(0, L10);
+                                                oOrg.PobockaID = FieldValuePobockaIC.ToString(0, PobockaICLen) + "," + FieldValuePobockaU.ToString(0, PobockaULen);
                                             }
 
                                             oOrgList.Add(oOrg);
-                                            P = ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSNext(HDS), ref L0, ThisAddIn.TypHlas.Dlg);
+                                            ThisAddIn.oPlugin.CheckQIError(EConnectCls.DSNext(HDS), ref Res, ThisAddIn.TypHlas.Dlg);
                                         }
                                     }
                                 }

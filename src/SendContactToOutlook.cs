@@ -11,7 +11,7 @@ namespace QIOutlookAddIn
 {
     public partial class SendContactToOutlook : Form
     {
-       nint HDS = new IntPtr();
+        IntPtr HDS;
         EConnectProxy.TEDataSet DS;
 
         const string KontaktyDSID = "12540862,10";

@@ -322,12 +322,12 @@ namespace QIOutlookAddIn
         // v 1.2.45
         public void testSentItems()
         {
-            string sSenderEmailAddress = "";
+            string sSenderEntryID = "";
             string sRecipient = "";
             Items items;
-            string PR_SENT_REPRESENTING_ENTRYID1 = "http://schemas.microsoft.com/mapi/proptag/0x0C190102";
+            string PR_SENDER_ENTRYID = "http://schemas.microsoft.com/mapi/proptag/0x0C190102";
             string Restriction = "@SQL=" +
-            "Not(\"" + PR_SENT_REPRESENTING_ENTRYID1 + "\"" + " " + "Is Null)";
+            "Not(\"" + PR_SENDER_ENTRYID + "\"" + " " + "Is Null)";
             NameSpace ns = ThisAddIn.oPlugin.oOutlook.GetNamespace("MAPI");
             Folder folder = ns.GetDefaultFolder(OlDefaultFolders.olFolderSentMail) as Folder;
             items = folder.Items.Restrict(Restriction);
@@ -336,8 +336,8 @@ namespace QIOutlookAddIn
                 foreach (MailItem oMailItem in items)
                 {
                     Microsoft.Office.Interop.Outlook.PropertyAccessor Props = oMailItem.PropertyAccessor;
-                    sSenderEmailAddress = Props.BinaryToString(Props.GetProperty(PR_SENT_REPRESENTING_ENTRYID1));
-                    Microsoft.Office.Interop.Outlook.AddressEntry addrEntry = oMailItem.Session.GetAddressEntryFromID(sSenderEmailAddress);
+                    sSenderEntryID = Props.BinaryToString(Props.GetProperty(PR_SENDER_ENTRYID));
+                    Microsoft.Office.Interop.Outlook.AddressEntry addrEntry = oMailItem.Session.GetAddressEntryFromID(sSenderEntryID);
                     ExchangeUser exchUser = addrEntry.GetExchangeUser();
                     sRecipient = oMailItem.To;
                 }
@@ -624,25 +624,25 @@ namespace QIOutlookAddIn
             }
             if (recipients != null && (aEmailType == ThisAddIn.EmailType.Sent || aEmailType == ThisAddIn.EmailType.Unknown))
             {
-                string strSenderEmailAddress1;
+                string strRecipEmailAddress;
                 for (int i = 1; i <= recipients.Count; i++)
                 {
                     // The raw Address is checked against the list first. The resolved SMTP address
                     // is checked again before adding, and if resolving throws, the raw Address is
                     // kept.
-                    strSenderEmailAddress1 = recipients[i].Address;
-                    if (!string.IsNullOrEmpty(strSenderEmailAddress1) && !comboBoxEmail.Items.Contains(strSenderEmailAddress1))
+                    strRecipEmailAddress = recipients[i].Address;
+                    if (!string.IsNullOrEmpty(strRecipEmailAddress) && !comboBoxEmail.Items.Contains(strRecipEmailAddress))
                     {
                         try
                         {
-                            strSenderEmailAddress1 = ThisAddIn.oPlugin.GetAddressEntryEmailAddress(recipients[i].AddressEntry);
+                            strRecipEmailAddress = ThisAddIn.oPlugin.GetAddressEntryEmailAddress(recipients[i].AddressEntry);
                         }
                         catch (Exception err)
                         {
                             ThisAddIn.oPlugin.AddStringToLog("Error in SendEmailToQI.InitEmail() - recipient: " + err.Message + (err.InnerException == null ? "" : "\nInnerException: " + err.InnerException.Message));
                         }
-                        if (!comboBoxEmail.Items.Contains(strSenderEmailAddress1))
-                            comboBoxEmail.Items.Add(strSenderEmailAddress1);
+                        if (!comboBoxEmail.Items.Contains(strRecipEmailAddress))
+                            comboBoxEmail.Items.Add(strRecipEmailAddress);
                     }
                 }
             }

@@ -199,8 +199,8 @@ namespace InstallHelper
                     foreach (string subkeyName in parentKey.GetSubKeyNames())
                     {
                         oKey = parentKey.OpenSubKey(subkeyName, true);
-                        string val = (string)oKey.GetValue("Url");
-                        if (!string.IsNullOrEmpty(PluginInstFileName) && (val != null) && (val.ToLower().Contains(PluginInstFileName.ToLower())))
+                        string urlValue = (string)oKey.GetValue("Url");
+                        if (!string.IsNullOrEmpty(PluginInstFileName) && (urlValue != null) && (urlValue.ToLower().Contains(PluginInstFileName.ToLower())))
                         {
                             found = true;
                             break;
@@ -260,15 +260,15 @@ namespace InstallHelper
                     {
                         parentKey = Registry.CurrentUser.CreateSubKey(sRegKey2);
                     }
-                    string val2 = "";
+                    string applicationIdValue = "";
                     foreach (string subkeyName in parentKey.GetSubKeyNames())
                     {
                         oKey = parentKey.OpenSubKey(subkeyName, RegSet);
-                        val2 = (string)oKey.GetValue("ApplicationID");
+                        applicationIdValue = (string)oKey.GetValue("ApplicationID");
                         // The "#" makes the file name match only as the end of the manifest URL
                         // part of ApplicationID, which has the form "<manifest url>#<assembly
                         // identity>".
-                        if (!string.IsNullOrEmpty(val2) && !string.IsNullOrEmpty(PluginInstFileName) && (val2.ToLower().Contains(PluginInstFileName.ToLower() + "#")))
+                        if (!string.IsNullOrEmpty(applicationIdValue) && !string.IsNullOrEmpty(PluginInstFileName) && (applicationIdValue.ToLower().Contains(PluginInstFileName.ToLower() + "#")))
                         {
                             found = true;
                             break;
@@ -297,10 +297,10 @@ namespace InstallHelper
                     foreach (string subkeyName in parentKey.GetSubKeyNames())
                     {
                         oKey = parentKey.OpenSubKey(subkeyName, RegSet);
-                        string val0 = (string)oKey.GetValue("UninstallString");
+                        string uninstallStringValue = (string)oKey.GetValue("UninstallString");
                         string displayNameValue = (string)oKey.GetValue("DisplayName");
-                        if ((displayNameValue != "") && ((!string.IsNullOrEmpty(PluginInstFileName) && (!string.IsNullOrEmpty(val0) && (val0.ToLower().Contains(PluginInstFileName.ToLower())) &&
-                            val0.ToLower().Contains("VSTOInstaller.exe".ToLower())))))
+                        if ((displayNameValue != "") && ((!string.IsNullOrEmpty(PluginInstFileName) && (!string.IsNullOrEmpty(uninstallStringValue) && (uninstallStringValue.ToLower().Contains(PluginInstFileName.ToLower())) &&
+                            uninstallStringValue.ToLower().Contains("VSTOInstaller.exe".ToLower())))))
                         {
                             found = true;
                             break;
@@ -679,15 +679,15 @@ namespace InstallHelper
                                             else
                                             {
                                                 string vers = AsIdversion;
-                                                string key4_2 = AsIdpublicKeyToken;
-                                                ApplicationID = znewManifest + "#" + PluginTitle + ", Version=" + vers + ", Culture=" + AsIdlanguage + ", PublicKeyToken=" + key4_2 + ", processorArchitecture=" + AsIdprocessorArchitecture + " /" +
-                                                                                DllFileName + ", Version=" + vers + ", Culture=" + AsIdlanguage + ", PublicKeyToken=" + key4_2 + ", processorArchitecture=" + AsIdprocessorArchitecture + ", type=" + AsIdtype;
+                                                string publicKeyToken = AsIdpublicKeyToken;
+                                                ApplicationID = znewManifest + "#" + PluginTitle + ", Version=" + vers + ", Culture=" + AsIdlanguage + ", PublicKeyToken=" + publicKeyToken + ", processorArchitecture=" + AsIdprocessorArchitecture + " /" +
+                                                                                DllFileName + ", Version=" + vers + ", Culture=" + AsIdlanguage + ", PublicKeyToken=" + publicKeyToken + ", processorArchitecture=" + AsIdprocessorArchitecture + ", type=" + AsIdtype;
                                                 // Setting ii to the full length makes the check below skip
                                                 // the path replacement, because the new ID already
                                                 // holds the new path.
                                                 ii = ApplicationID.Length;
 
-                                                string SubscriptionID = PluginTitle + ", Culture=" + AsIdlanguage + ", PublicKeyToken=" + key4_2 + ", processorArchitecture=" + AsIdprocessorArchitecture;
+                                                string SubscriptionID = PluginTitle + ", Culture=" + AsIdlanguage + ", PublicKeyToken=" + publicKeyToken + ", processorArchitecture=" + AsIdprocessorArchitecture;
                                                 string ProductName = PluginTitle;
                                                 // LastCheckedTime is eight zero bytes and
                                                 // UpdateInterval is 0 days.

@@ -26,31 +26,31 @@ namespace EConnectProxy
             Disconnect();
             string file = DatabaseFile;
             if (!File.Exists(file))
-                return Fail(-1, "QI database file '" + Path.GetFullPath(file) + "' does not exist (set QI_DATABASE or seed it).");
+                return SetLastErr(-1, "QI database file '" + Path.GetFullPath(file) + "' does not exist (set QI_DATABASE or seed it).");
             var db = new SqliteConnection("Data Source=" + file + ";Version=3");
             try
             {
                 db.Open();
                 if (Scalar(db, "SELECT COUNT(*) FROM \"_server\" WHERE name = @p0 COLLATE NOCASE", (ServerName ?? "").Trim()) == 0)
-                    return Fail(-2, "Unknown QI server '" + ServerName + "'.", db);
+                    return SetLastErr(-2, "Unknown QI server '" + ServerName + "'.", db);
                 if (Scalar(db, "SELECT COUNT(*) FROM \"_server\" WHERE name = @p0 COLLATE NOCASE AND port = @p1", (ServerName ?? "").Trim(), (Port ?? "").Trim()) == 0)
-                    return Fail(-3, "Wrong port " + Port + " for the QI server '" + ServerName + "'.", db);
+                    return SetLastErr(-3, "Wrong port " + Port + " for the QI server '" + ServerName + "'.", db);
                 if (CurWinLogin)
                 {
                     string login = string.IsNullOrEmpty(User) ? Environment.UserName : User;
                     string shortLogin = login.Substring(login.LastIndexOf('\\') + 1);
                     if (Scalar(db, "SELECT COUNT(*) FROM \"_users\" WHERE winlogin = @p0 COLLATE NOCASE OR winlogin = @p1 COLLATE NOCASE", login, shortLogin) == 0)
-                        return Fail(-4, "No QI user has the Windows login '" + login + "'.", db);
+                        return SetLastErr(-4, "No QI user has the Windows login '" + login + "'.", db);
                 }
                 else if (Scalar(db, "SELECT COUNT(*) FROM \"_users\" WHERE name = @p0 COLLATE NOCASE AND password = @p1", User ?? "", Passwd ?? "") == 0)
-                    return Fail(-4, "Wrong user name or password.", db);
+                    return SetLastErr(-4, "Wrong user name or password.", db);
             }
             catch (Exception ex)
             {
-                return Fail(-1, "QI database '" + file + "' cannot be read: " + ex.Message, db);
+                return SetLastErr(-1, "QI database '" + file + "' cannot be read: " + ex.Message, db);
             }
             Db = db;
-            return Fail(0, "");
+            return SetLastErr(0, "");
         }
 
         public int Disconnect()
@@ -77,7 +77,7 @@ namespace EConnectProxy
                     columns.Add(r.GetString(1));
             if (columns.Count == 0 || DSID.StartsWith("_"))
             {
-                Fail(-6, "Dataset " + DSID + " does not exist.");
+                SetLastErr(-6, "Dataset " + DSID + " does not exist.");
                 throw new ArgumentException(LastErrText);
             }
             bool isTable = Scalar(Db, "SELECT COUNT(*) FROM sqlite_master WHERE type = 'table' AND name = @p0", DSID) > 0;
@@ -132,7 +132,7 @@ namespace EConnectProxy
             }
         }
 
-        private int Fail(int code, string text, SqliteConnection toClose = null)
+        private int SetLastErr(int code, string text, SqliteConnection toClose = null)
         {
             if (toClose != null)
                 toClose.Dispose();
@@ -147,7 +147,7 @@ namespace EConnectProxy
             if (Db == null)
             {
                 Result = "Not connected to the QI server.";
-                return Fail(-5, Result);
+                return SetLastErr(-5, Result);
             }
             try
             {
@@ -161,13 +161,13 @@ namespace EConnectProxy
                     Result = MacroEmailConnection(Split(Param, '\t'));
                 else
                     throw new MacroException((client ? "Client" : "AS") + " macro " + MacroID + " does not exist.");
-                Fail(0, "");
+                SetLastErr(0, "");
                 return 0;
             }
             catch (Exception ex)
             {
                 Result = ex is MacroException ? ex.Message : "Macro " + MacroID + " failed: " + ex.Message;
-                return Fail(-7, Result);
+                return SetLastErr(-7, Result);
             }
         }
 
